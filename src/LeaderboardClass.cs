@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class LeaderboardClass : BaseObjectScript
+{
+	public void SubmitHighScore(int levelNum, int highScoreAmount)
+	{
+		// Submission only happens on the two mobile platforms.
+		if (theHudScript.IsIphoneActive() || theHudScript.IsAndroidActive())
+		{
+			SubmitHighScore_OpenFeint(levelNum, highScoreAmount);
+		}
+	}
+	
+	private void SubmitHighScore_OpenFeint(int levelNum, int highScoreAmount)
+	{
+		Debug.Log("SubmitHighScore_OpenFeint: " + levelNum + ": " + highScoreAmount);
+		if(theHudScript.IsOpenFeintEnabled())
+		{
+			bool bFound = true;
+			string leaderboardID = string.Empty;
+			switch(levelNum)
+			{
+			case 26: 
+				leaderboardID = "802096";
+				break;
+			case 27: 
+				leaderboardID = "803886";
+				break;
+			case 28: 
+				leaderboardID = "803896";
+				break;
+			case 29: 
+				leaderboardID = "803906";
+				break;
+			default: 
+				// Levels 1 to 24 share one board and 26 to 29 each have their own. Level 25, 0,
+				// negatives and anything above 29 take the error path.
+				if(levelNum >= 1 && levelNum < 25) 
+				{
+					leaderboardID = "803916";
+				}
+				else
+				{
+					Debug.Log("SubmitHighScore_Android error, levelNum out of range");
+					bFound = false;
+				}
+				break;
+			}
+			
+			if(bFound) 
+			{
+			}
+		}
+		else
+		{
+			Debug.Log("SubmitHighScore_OpenFeint error, OF not available");
+		}
+	}
+}

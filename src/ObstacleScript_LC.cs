@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class ObstacleScript_LC : ObstacleParentScript
+{
+	/// <summary>
+	/// Only selects which sound PlaySound plays.
+	/// </summary>
+	public bool isRock = true; //being a rock obstacle, or a big sack obstacle
+	
+	public override void PlaySound()
+	{
+		if(isRock)
+		{
+			mainScript.PlayThisSound(9);
+		}
+		else
+		{
+			mainScript.PlayThisSound(6);
+		}
+	}
+	
+	public override void OnBreak()
+	{
+		// Sends damage to every component on the player through BroadcastMessage, then awards
+		// smash points at the obstacle position.
+		thePlayer.BroadcastMessage("OnObstacleHit", damage);
+		thePlayerScript.AddSmashPoints(myPointVal, transform.position);
+	}
+}

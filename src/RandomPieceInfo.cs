@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public struct RandomPieceInfo
+{
+		public int terrainNum;
+		public int objectToSpawn;
+		public Vector2 extraSpawnDist;
+		
+		/// <summary>
+		/// Resets the entry to the empty marker that IsPieceAvailable checks for.
+		/// </summary>
+		public void ClearInfo()
+		{
+				terrainNum = (int) TerrainState.no_piece_of_terrain;
+				objectToSpawn = (int) SpawnableObjects.empty;
+				extraSpawnDist = new Vector2(0f, 0f);
+		}
+		
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+
+public class SampleInfo : MonoBehaviour {	
+	
+	void OnGUI () {
+		/* display our info */
+		GUILayout.Label("iTween can spin, shake, punch, move, handle audio, fade color and transparency \nand much more with each task needing only one line of code.");
+		
+		/* display info and a link to learn more about iTween */
+		GUILayout.BeginHorizontal();
+		GUILayout.Label("iTween works with C#, JavaScript and Boo. For full documentation and examples visit:");
+		if(GUILayout.Button("http://itween.pixelplacement.com")){
+			Application.OpenURL ("http://itween.pixelplacement.com");
+		}
+		GUILayout.EndHorizontal();		
+	}
+}

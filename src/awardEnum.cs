@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <summary>
+/// MAX_OPTIONS stays last, so it equals the number of awards before it.
+/// </summary>
+public enum awardEnum {
+	ONE,
+	TWO_BONUS,
+	THREE,
+	FIVE_BONUS,
+	NINE,
+	TEN_BONUS,
+	FOURTEEN,
+	FIFTEEN_BONUS,
+	TWENTY,
+	TWENTYONE_BONUS,
+	TWENTYTWO_BONUS,
+	TWENTYTHREE_BONUS,
+	TWENTYFOUR,
+	TWENTYFOUR_BONUS,
+	
+	/// <summary>
+	/// Each tier is ten times the previous, for example 5, 50, 500, 5000, 50000 punts.
+	/// </summary>
+	CHICKEN_PUNTS_5, 			
+	CHICKEN_PUNTS_50,			
+	CHICKEN_PUNTS_500,			
+	CHICKEN_PUNTS_5000,			
+	CHICKEN_PUNTS_50000, 		
+	
+	TREASURE_LOOTS_4, 			
+	TREASURE_LOOTS_40,			
+	TREASURE_LOOTS_400,			
+	TREASURE_LOOTS_4000,			
+	TREASURE_LOOTS_40000, 		
+	
+	ROCKS_SMASHED_3, 			
+	ROCKS_SMASHED_30,			
+	ROCKS_SMASHED_300,			
+	ROCKS_SMASHED_3000,			
+	ROCKS_SMASHED_30000,			
+	
+	PLAYER_IN_AIR_12,			
+	PLAYER_ZERO_BONUS,			
+	PLAYER_MARATHON_RUN,			
+	CHESTS_LOOTED_IN_AIR_7,		
+	
+	FACEBOOK,			
+	MAX_OPTIONS,
+}
