@@ -28,8 +28,8 @@ public class AchievementClass : BaseObjectScript
 	
 	private int GetAchievementNumFromString(string s)
 	{
-		// Returns 0 for every name, so FlagAchievementCompleted only ever sets slot 0.
-		return 0;
+		// The award's number is its place in awardEnum.
+		return (int)System.Enum.Parse(typeof(awardEnum), s);
 	}
 	
 	public void LogCompletedAchievements()
@@ -121,6 +121,7 @@ public class AchievementClass : BaseObjectScript
 				achievementString = 1063092;
 				break;
 			}
+			OpenFeint.UnlockAchievement("" + achievementString);
 			// Set whether or not the switch matched, but only when the enabled check above passed.
 			achievementCompleted[awardNum] = true;
 			Debug.Log("AwardAchievement_Iphone: " + awardNum + ", " + (100.0f) + "%");

@@ -48,6 +48,10 @@ public class CameraScript_LC : CameraParentScript
 			
 			UpdateZDistance();
 			
+			UpdateXDistance();
+			
+			UpdateOrthographicSize();
+			
 			if(BaseObjectScript.thePlayerScript.IsCastleHit() )
 			{
 				if(BaseObjectScript.thePlayerScript.GetCastleNum() == 1 || 
@@ -307,18 +311,18 @@ public class CameraScript_LC : CameraParentScript
 	void SetXDistance(float val)
 	{
 		xTargetDistance = val;
-		// Covers the gap in 45 steps; the gap is measured from the camera's world x, not from the
-		// current offset.
-		if(xTargetDistance > transform.position.x)
-			xDistanceDelta = (xTargetDistance - transform.position.x)/45;
-		else if(xTargetDistance < transform.position.x)
-			xDistanceDelta = (xTargetDistance - transform.position.x)/45;
+		// Covers the gap from the current offset in 45 steps.
+		if(xTargetDistance > xOffset)
+			xDistanceDelta = (xTargetDistance - xOffset)/45;
+		else if(xTargetDistance < xOffset)
+			xDistanceDelta = (xTargetDistance - xOffset)/45;
 		else
 			xDistanceDelta = 0;
 	}
 
 	void SetZDistance(float val)
 	{
+		zStartingVal = val;
 	}
 
 	void SetOrthographicSize(float val)
@@ -337,6 +341,7 @@ public class CameraScript_LC : CameraParentScript
 
 	void SetRotation(float val)
 	{
+		transform.rotation = Quaternion.Euler(0, 0, val);
 	}
 	//***************************************************************
     

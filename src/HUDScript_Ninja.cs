@@ -39,9 +39,9 @@ public class HUDScript_Ninja : HUDParentScript {
 	{
 		GUI.contentColor = new Color(255,255,255);
 		
-		string score = "Score: " + thePlayerScript.GetScore();
+		string score = "Score: " + pPlayer.GetComponent<PlayerParentScript>().GetScore();
 		GUI.Label(new Rect(200,5,100,20), score);
-		string numDeaths = "Deaths: " + thePlayerScript.GetNumDeaths();
+		string numDeaths = "Deaths: " + pPlayer.GetComponent<PlayerParentScript>().GetNumDeaths();
 		GUI.Label(new Rect(200,20,100,20), numDeaths);
 		GUI.contentColor = new Color(255,255,255);
 		GUI.Label(new Rect(10,5,100,20), "Controls:");

@@ -49,6 +49,7 @@ public class LeaderboardClass : BaseObjectScript
 			
 			if(bFound) 
 			{
+				OpenFeint.SubmitScore(leaderboardID, highScoreAmount);
 			}
 		}
 		else

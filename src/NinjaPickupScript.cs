@@ -8,6 +8,6 @@ public class NinjaPickupScript : PickupParentScript {
 	protected override void OnPickedUp()
 	{
 		GameObject playerObj = GameObject.FindWithTag("Player");
-		playerObj.BroadcastMessage("OnPickupEvent", myPointVal);
+		playerObj.BroadcastMessage("OnPickupEvent", (int)myPointVal);
 	}
 }

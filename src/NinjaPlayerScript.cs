@@ -147,6 +147,11 @@ public class NinjaPlayerScript : PlayerParentScript {
 		}
 	}
 	
+	public override void KillPlayer(int damageType)
+	{
+		if(!isDead) KillPlayer(gameObject);
+	}
+	
 	//On collision with death object, tell the hud we were dead
 	// delay a few moments, then reset the game
     public void KillPlayer(GameObject obj)

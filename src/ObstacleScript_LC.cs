@@ -23,7 +23,7 @@ public class ObstacleScript_LC : ObstacleParentScript
 	{
 		// Sends damage to every component on the player through BroadcastMessage, then awards
 		// smash points at the obstacle position.
-		thePlayer.BroadcastMessage("OnObstacleHit", damage);
+		thePlayer.BroadcastMessage("OnObstacleHit", (int)damage);
 		thePlayerScript.AddSmashPoints(myPointVal, transform.position);
 	}
 }

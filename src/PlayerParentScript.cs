@@ -81,6 +81,7 @@ public class PlayerParentScript : BaseObjectScript
     {
         if (hud)
         {
+            hud.SendMessage("ShowLoserMessage", SendMessageOptions.DontRequireReceiver);
         }
     }
 

@@ -235,7 +235,7 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
     {
         // Counters only tick while a run is in progress. A paused or finished game freezes every
         // timer.
-        if (mainScript.gameState == (int)GAME_STATE.INPROGRESS)
+        if (mainScript.gameState == (int)GAMESTATE.MAIN_GAME)
         {
             barnCounter -= Time.deltaTime;
             // A counter below zero means its item is due. Wrapping back to 0 after -1000 stops the

@@ -11,8 +11,8 @@ public struct RandomPieceInfo
 		/// </summary>
 		public void ClearInfo()
 		{
-				terrainNum = (int) TerrainState.no_piece_of_terrain;
-				objectToSpawn = (int) SpawnableObjects.empty;
+				terrainNum = (int) TERRAIN_IDS.INVALID;
+				objectToSpawn = (int) TERRAIN_OBJECT_SPAWNED_LAST.NONE;
 				extraSpawnDist = new Vector2(0f, 0f);
 		}
 		

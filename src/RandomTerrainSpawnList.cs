@@ -42,7 +42,7 @@ public struct RandomTerrainSpawnList
 		public bool IsPieceAvailable()
 		{
 				//if current tailPos terN doesn't == an empty terrain piece, yes we have a cube
-				if (terrainInfos[listTailPos].terrainNum != (int) TerrainState.no_piece_of_terrain)
+				if (terrainInfos[listTailPos].terrainNum != (int) TERRAIN_IDS.INVALID)
 				{
 						return true;
 				}

@@ -156,7 +156,7 @@ public class HUDParentScript : BaseObjectScript
 	/// Moves the index forward before writing, so lastFloatingTextPos always names the newest text
 	/// and the SetLastFloatingText calls act on it.
 	/// </summary>
-	public void AddFloatingText(string theText, Vector3 pos, int rot, float scale, bool centerText)
+	public void AddFloatingText(string theText, Vector3 pos, int rot, float scale, bool centerText = false)
 	{
 		int tempFloatingTextPos = lastFloatingTextPos;
 		lastFloatingTextPos++;
