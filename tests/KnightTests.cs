@@ -85,11 +85,6 @@ public class KnightTests
 		return top;
 	}
 
-	static void RunTo(float x)
-	{
-		for (int i = 0; i < 600 && Play.Position.x < x; i++) Scene.Run(1);
-	}
-
 	[Fact]
 	public void Job04_jumps_twice_release_cuts_the_rise_and_holding_glides()
 	{
@@ -129,7 +124,7 @@ public class KnightTests
 	{
 		Play.Knight();
 		Play.Run();
-		RunTo(15.5f);
+		Play.RunTo(15.5f);
 		Assert.True(Play.Player.GetBoostTime() > 1);
 		Assert.Equal(0, Play.Player.GetNumBoostPower());
 		Assert.NotNull(GameObject.Find("attackHitbox"));
@@ -193,13 +188,13 @@ public class KnightTests
 		Play.Knight();
 		Play.Run();
 		Play.Place("haystackA", 6, 1.25f);
-		RunTo(8);
+		Play.RunTo(8);
 		Assert.False(Played("MainGameObj", "HAY"));
 		Assert.True(Play.Get<MeshRenderer>("haystackA").enabled);
 		Play.Place("haystackB", 18, 1.25f);
 		Play.Place("scarecrowA", 21);
 		Play.Place("hutA", 25);
-		RunTo(28);
+		Play.RunTo(28);
 		Assert.True(Played("MainGameObj", "HAY"));
 		Assert.True(FloatingText("100"));
 		Assert.True(Play.Get<Animation>("scarecrowAnim").IsPlaying("scarecrowHeadPop"));
@@ -251,7 +246,7 @@ public class KnightTests
 		Assert.Equal(2, objects.GetNumRollers());
 		Assert.True(objects.SpawnRoller(new Vector3(22, 1, 0)));
 		GameObject chicken = GameObject.Find("chicken(Clone)");
-		RunTo(21.5f);
+		Play.RunTo(21.5f);
 		Assert.True(Played("MainGameObj", "CHICKEN_A") || Played("MainGameObj", "CHICKEN_B"));
 		Assert.True(FloatingText("30"));
 		Assert.True(chicken.rigidbody.velocity.x > Play.Velocity.x);
@@ -376,7 +371,7 @@ public class KnightTests
 		Play.Press("UpArrow");
 		Play.Seconds(0.5f);
 		Assert.True(cam.position.y - Play.Position.y < 3);
-		RunTo(25);
+		Play.RunTo(25);
 		Play.Seconds(1);
 		Assert.Equal(10, cam.position.x - Play.Position.x, 1);
 		Assert.Equal(8, game.orthographicSize, 1);
@@ -392,9 +387,9 @@ public class KnightTests
 		Assert.True(Play.Shows("Level 1 TUTORIAL: DESTRUCTION"));
 		Assert.True(Play.Shows("Health: 3/3") && Play.Shows("Boost: 0/3") && Play.Shows("Jump") && Play.Shows("Attack"));
 		Play.Place("rockB", 6, 0.85f);
-		RunTo(3.5f);
+		Play.RunTo(3.5f);
 		Play.Press("LeftArrow");
-		RunTo(5.5f);
+		Play.RunTo(5.5f);
 		Assert.True(Play.Shows("Combo x1"));
 		Assert.True(Play.Shows("Bonus: 250/1000"));
 		Assert.True(Play.Shows("Score: " + Play.Player.GetScore()));

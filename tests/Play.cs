@@ -31,6 +31,12 @@ static class Play
 
 	public static void Seconds(float seconds) { Scene.RunSeconds(seconds); }
 
+	/// <summary>Runs until the knight is past x.</summary>
+	public static void RunTo(float x)
+	{
+		for (int i = 0; i < 600 && Position.x < x; i++) Scene.Run(1);
+	}
+
 	public static void Click(string text)
 	{
 		GUI.Drawn button = GUI.drawn.First(d => d.button && d.text == text);
