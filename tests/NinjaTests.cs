@@ -10,7 +10,6 @@ public class NinjaTests
 
 	static void Start()
 	{
-		Debug.quiet = true;
 		Scenes.Ninja();
 	}
 

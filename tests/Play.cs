@@ -9,11 +9,14 @@ using Xunit;
 
 static class Play
 {
-	/// <summary>The knight runner's scene, once its audio has loaded and the menu shows; randomness seeded.</summary>
+	static readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+
+	/// <summary>The knight runner's scene, once its audio has loaded and the menu shows; randomness seeded.
+	/// keepPrefs starts it again with the settings the last quit saved.</summary>
 	public static void Knight(LEVELS level = LEVELS.TUTORIAL, objectiveEnum objective = objectiveEnum.POINTS, bool keepPrefs = false)
 	{
-		Debug.quiet = true;
-		if (!keepPrefs) PlayerPrefs.DeleteAll();
+		if (!keepPrefs) File.Delete(prefs);
+		PlayerPrefs.Load(prefs);
 		OpenFeint.scores.Clear();
 		OpenFeint.unlocked.Clear();
 		Scenes.Lc((int)level, (int)objective);
@@ -75,13 +78,8 @@ static class Play
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
 		Console.SetOut(log);
-		Debug.quiet = false;
 		try { action(); }
-		finally
-		{
-			Debug.quiet = true;
-			Console.SetOut(console);
-		}
+		finally { Console.SetOut(console); }
 		return log.ToString();
 	}
 }

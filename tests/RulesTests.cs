@@ -17,7 +17,6 @@ public class RulesTests
 	[Fact]
 	public void Spawn_list_is_first_in_first_out_drops_past_ten_and_wraps_around()
 	{
-		Debug.quiet = true;
 		Scene.Clear();
 		RandomTerrainSpawnList list = new RandomTerrainSpawnList();
 		list.StartList();

@@ -7,7 +7,6 @@ public class SamplesTests
 	[Fact]
 	public void Job25_the_cubes_move_and_turn_there_and_back_and_the_info_links_to_itween()
 	{
-		Debug.quiet = true;
 		Scenes.Samples();
 		Transform move = GameObject.Find("moveCube").transform, turn = GameObject.Find("rotateCube").transform;
 		Scene.RunSeconds(1.15f);

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { WindowsPlayer, IPhonePlayer, Android }
 
 	public static class Time
 	{
@@ -16,7 +16,6 @@ namespace UnityEngine
 		/// <summary>The fixed step (1/60 s) times timeScale.</summary>
 		public static float deltaTime { get; private set; }
 		public static float timeScale = 1;
-		public static float time { get { return (float)now; } }
 		internal static double exactTime { get { return now; } }
 		/// <summary>Unscaled: it runs on while timeScale is 0.</summary>
 		public static float realtimeSinceStartup { get; private set; }
@@ -45,10 +44,8 @@ namespace UnityEngine
 		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
 	}
 
-	public sealed class AsyncOperation
-	{
-		public bool isDone { get { return true; } }
-	}
+	/// <summary>Always done: a registered scene is built at once.</summary>
+	public sealed class AsyncOperation { }
 
 	public static class Application
 	{
@@ -77,7 +74,6 @@ namespace UnityEngine
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { int v; return values.TryGetValue(key, out v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static void DeleteAll() { values.Clear(); }
 
 		public static void Load(string path)
 		{
@@ -100,14 +96,12 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static readonly List<string> errors = new List<string>();
-		public static bool quiet;
 
 		public static void Log(object message) { Write("", message); }
 		public static void Log(object message, Object context) { Write("", message); }
-		public static void LogWarning(object message) { Write("Warning: ", message); }
 		public static void LogError(object message) { errors.Add("" + message); Write("Error: ", message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 
-		static void Write(string kind, object message) { if (!quiet) Console.WriteLine(kind + message); }
+		static void Write(string kind, object message) { Console.WriteLine(kind + message); }
 	}
 }

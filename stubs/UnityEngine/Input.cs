@@ -7,13 +7,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Space, UpArrow, DownArrow, LeftArrow, RightArrow, Escape }
+	public enum KeyCode { UpArrow, DownArrow, LeftArrow, RightArrow }
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -65,10 +64,7 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return GetKey(key.ToString()); }
 		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
 		public static bool GetKeyUp(KeyCode key) { return GetKeyUp(key.ToString()); }
-		public static bool GetButton(string name) { return GetKey(name); }
 		public static bool GetButtonDown(string name) { return GetKeyDown(name); }
-		public static bool GetButtonUp(string name) { return GetKeyUp(name); }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && ClickedNow; }
 
 		/// <summary>Pixels from the bottom left: where the last click or touch was.</summary>
 		public static Vector3 mousePosition { get; private set; }
@@ -78,9 +74,9 @@ namespace UnityEngine
 			get
 			{
 				taps.RemoveAll(t => t.Key + 1 < Time.frameCount);
-				return taps.Where(t => t.Key <= Time.frameCount).Select((t, i) => new Touch
+				return taps.Where(t => t.Key <= Time.frameCount).Select(t => new Touch
 				{
-					fingerId = i, position = t.Value, phase = t.Key == Time.frameCount ? TouchPhase.Began : TouchPhase.Ended
+					position = t.Value, phase = t.Key == Time.frameCount ? TouchPhase.Began : TouchPhase.Ended
 				}).ToArray();
 			}
 		}

@@ -55,7 +55,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool activeSelf = true, prefab;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -112,7 +111,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Scene.Send(this, false, methodName, value, options); }
 		public void BroadcastMessage(string methodName) { Scene.Send(this, true, methodName, Scene.NoArgument, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, object value) { Scene.Send(this, true, methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { Scene.Send(this, true, methodName, value, options); }
 
 		public static GameObject Find(string name)
 		{
@@ -150,11 +148,7 @@ namespace UnityEngine
 		public ConstantForce constantForce { get { return go.constantForce; } }
 
 		public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() where T : class { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : class { return go.GetComponentsInChildren<T>(); }
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void BroadcastMessage(string methodName, object value) { go.BroadcastMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -188,7 +182,6 @@ namespace UnityEngine
 			Scene.Advance(this, r);
 			return new Coroutine();
 		}
-		public void StopAllCoroutines() { routines.Clear(); }
 	}
 
 	public sealed class Coroutine { }
@@ -243,7 +236,7 @@ namespace UnityEngine
 			get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
 			set { localRot = parentTransform == null ? value.Normalized() : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		/// <summary>Moves along the object's own axes.</summary>
 		public void Translate(Vector3 translation) { position += TransformDirection(translation); }

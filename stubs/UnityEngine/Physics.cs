@@ -10,13 +10,13 @@ namespace UnityEngine
 	public sealed class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1;
 		public bool useGravity = true, isKinematic, detectCollisions = true;
 
-		/// <summary>Torque about the body's own axes, as over one step, on a unit box; spin is capped at 7 rad/s.</summary>
+		/// <summary>Torque about the body's own axes, as over one step, on a unit box of mass 1; spin is capped at
+		/// 7 rad/s.</summary>
 		public void AddRelativeTorque(Vector3 torque)
 		{
-			angularVelocity += transform.rotation * torque * (6 / mass * Scene.FixedStep);
+			angularVelocity += transform.rotation * torque * (6 * Scene.FixedStep);
 			if (angularVelocity.magnitude > 7) angularVelocity = angularVelocity.normalized * 7;
 		}
 		public void WakeUp() { }
@@ -28,7 +28,7 @@ namespace UnityEngine
 		public Vector3 force;
 	}
 
-	public class Collider : Behaviour
+	public abstract class Collider : Behaviour
 	{
 		public bool isTrigger;
 
@@ -42,7 +42,7 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		internal virtual void Bounds(out Vector3 min, out Vector3 max) { min = max = transform.position; }
+		internal abstract void Bounds(out Vector3 min, out Vector3 max);
 	}
 
 	public sealed class BoxCollider : Collider
@@ -63,7 +63,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Collider collider;
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -93,7 +92,7 @@ namespace UnityEngine
 			{
 				Vector3 accel = body.useGravity ? gravity : Vector3.zero;
 				ConstantForce push = body.constantForce;
-				if (push != null && push.enabled) accel += push.force / body.mass;
+				if (push != null && push.enabled) accel += push.force;
 				body.velocity += accel * dt;
 				body.transform.position += body.velocity * dt;
 				if (body.angularVelocity.magnitude > 0)
