@@ -297,6 +297,14 @@ public class KnightTests
 		Assert.Equal(0, Play.Player.GetScore());
 		Assert.Equal(3, Play.Player.GetHealth());
 		Assert.Equal((int)GAMESTATE.MAIN_GAME, Play.State);
+		GameObject wall = new GameObject("wall");
+		wall.tag = "TerrainDeath";
+		wall.transform.position = new Vector3(5, 1, 0);
+		wall.AddComponent<BoxCollider>();
+		Play.RunTo(3.9f);
+		Play.Seconds(0.3f);
+		Assert.True(Play.Player.isDead);
+		Assert.NotNull(GameObject.Find("deathTerrainFX(Clone)"));
 	}
 
 	[Fact]
@@ -327,6 +335,7 @@ public class KnightTests
 		Assert.Equal(7.5f, Play.Player.GetEndLevelTimerMax());
 		Play.Seconds(1);
 		Assert.Equal(0, Play.Velocity.x);
+		Assert.True(Music("music_regular").volume < 0.3f || Music("music_fast").volume < 0.3f);
 		Play.Seconds(7);
 		Assert.Equal((int)GAMESTATE.MAIN_MENU, Play.State);
 		Assert.True(Play.Shows("Level finished!"));
@@ -377,6 +386,9 @@ public class KnightTests
 		Assert.Equal(8, game.orthographicSize, 1);
 		Assert.Equal(2, cam.eulerAngles.z, 1);
 		Assert.Equal(-2 - Play.Player.GetForwardSpeedMin() * 0.0833f, GameObject.Find("dolly").transform.localPosition.z, 1);
+		Play.Click("Pause");
+		Play.Seconds(1);
+		Assert.Equal(5, Play.Get<Camera>("hudCamera").orthographicSize, 1);
 	}
 
 	[Fact]

@@ -41,6 +41,8 @@ public class RulesTests
 		player.AddChickenPoints(60, Vector3.zero, false);
 		Assert.Equal(1250 + 750, player.GetScore());
 		Assert.Equal(1250, player.GetBonusScore());
+		player.OnPickupEvent_Meat(5);
+		Assert.Equal(3, player.GetNumBoostPower());
 		Play.RunTo(15.5f);
 		for (int i = 0; i < 30; i++) player.AddSmashPoints(10, Vector3.zero);
 		Assert.Equal(50, player.GetNumSmashCombos());
