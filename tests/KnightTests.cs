@@ -323,14 +323,20 @@ public class KnightTests
 		Assert.False(Play.Player.isDead);
 	}
 
-	[Fact]
-	public void Job12_the_castle_ends_the_level_with_music_leaderboard_and_stats()
+	/// <summary>A level whose castle stands 60 units in, run until the knight hits it.</summary>
+	static void RunToTheCastle(LEVELS level)
 	{
-		Play.Knight(LEVELS.BOSS);
+		Play.Knight(level);
 		Play.Run();
 		Play.Get<RandomLevelGeneratorScript_LC>("RandomLevelGenerator").SetCastleDistance(60);
 		for (int i = 0; i < 60 * 20 && !Play.Player.IsCastleHit(); i++) Scene.Run(1);
 		Assert.True(Play.Player.IsCastleHit());
+	}
+
+	[Fact]
+	public void Job12_the_castle_ends_the_level_with_music_leaderboard_and_stats()
+	{
+		RunToTheCastle(LEVELS.BOSS);
 		Assert.NotNull(GameObject.Find("wizard"));
 		Assert.Equal(7.5f, Play.Player.GetEndLevelTimerMax());
 		Play.Seconds(1);
@@ -349,10 +355,7 @@ public class KnightTests
 	[Fact]
 	public void Job12_the_wizard_explodes_on_the_last_demo_level()
 	{
-		Play.Knight(LEVELS.E3_DEMO_WIN);
-		Play.Run();
-		Play.Get<RandomLevelGeneratorScript_LC>("RandomLevelGenerator").SetCastleDistance(60);
-		for (int i = 0; i < 60 * 20 && !Play.Player.IsCastleHit(); i++) Scene.Run(1);
+		RunToTheCastle(LEVELS.E3_DEMO_WIN);
 		Assert.Equal(5, Play.Player.GetEndLevelTimerMax());
 		Assert.Equal(1.25f, GameObject.Find("wizard").transform.localScale.x);
 		Play.Seconds(2.7f);
