@@ -16,12 +16,16 @@ public static class Program
 	{
 		string scene = args.Length > 0 ? args[0] : "lc";
 		PlayerPrefs.Load("example.prefs");
-		if (scene == "lc") Scenes.Lc((int)Arg(args, 1, LEVELS.TUTORIAL), (int)Arg(args, 2, objectiveEnum.POINTS));
-		else if (scene == "ninja") Scenes.Ninja();
-		else if (scene == "samples") Scenes.Samples();
-		else
+		try
 		{
-			Console.Error.WriteLine("usage: dotnet run --project example -- lc [LEVEL] [OBJECTIVE] | ninja | samples");
+			if (scene == "lc") Scenes.Lc((int)Arg(args, 1, LEVELS.TUTORIAL), (int)Arg(args, 2, objectiveEnum.POINTS));
+			else if (scene == "ninja") Scenes.Ninja();
+			else if (scene == "samples") Scenes.Samples();
+			else throw new ArgumentException("no scene " + scene);
+		}
+		catch (ArgumentException e)
+		{
+			Console.Error.WriteLine(e.Message + "\nusage: dotnet run --project example -- lc [LEVEL] [OBJECTIVE] | ninja | samples");
 			return 2;
 		}
 		Console.WriteLine(Help);
@@ -52,7 +56,8 @@ public static class Program
 	{
 		T value;
 		if (args.Length <= i) return otherwise;
-		if (!Enum.TryParse(args[i], true, out value)) throw new ArgumentException(args[i] + " is not a " + typeof(T).Name);
+		if (!Enum.TryParse(args[i], true, out value) || !Enum.IsDefined(typeof(T), value))
+			throw new ArgumentException(args[i] + " is not one of " + typeof(T).Name);
 		return value;
 	}
 
@@ -73,8 +78,8 @@ public static class Program
 		case "release": Input.Release(rest); Scene.Run(1); break;
 		case "run": Scene.RunSeconds(float.Parse(rest)); break;
 		case "where": Where(rest); break;
-		case "android": Store(typeof(IABAndroidManager), xy[0], xy.Length > 1 ? xy[1] : ""); break;
-		case "ios": Store(typeof(StoreKitManager), xy[0], xy.Length > 1 ? xy[1] : ""); break;
+		case "android": Store(typeof(IABAndroidManager), xy[0], xy.Length > 1 ? xy[1] : ""); Scene.Run(1); break;
+		case "ios": Store(typeof(StoreKitManager), xy[0], xy.Length > 1 ? xy[1] : ""); Scene.Run(1); break;
 		default: throw new ArgumentException("unknown command " + command);
 		}
 	}

@@ -296,8 +296,8 @@ public static class Scenes
 		store.AddComponent<StoreKitEventListener_LC>();
 	}
 
-	/// <summary>A short course for the gravity-flip scripts: floor and ceiling, three checkpoints, pickups, a
-	/// Death block, a death volume under the ceiling, and a drop at the end.</summary>
+	/// <summary>A short course for the gravity-flip scripts: floor and ceiling, three checkpoints (the first at the
+	/// start), pickups, a Death block, a death volume under the ceiling, and a drop at the end.</summary>
 	public static void Ninja()
 	{
 		Scene.Clear();
@@ -316,7 +316,7 @@ public static class Scenes
 			ninja.deathFX = Scene.Prefab(Emitter("deathFX", null));
 			for (int id = 1; id <= 3; id++)
 			{
-				GameObject checkpoint = Make("checkpoint" + id, "Checkpoint", id * 40 - 35, 4);
+				GameObject checkpoint = Make("checkpoint" + id, "Checkpoint", id == 1 ? 2 : id * 40 - 35, 4);
 				Box(checkpoint, 0, 0, 1, 8, true);
 				checkpoint.AddComponent<NinjaCheckpointScript>().checkpointID = id;
 			}

@@ -341,7 +341,7 @@ public class CameraScript_LC : CameraParentScript
 
 	void SetRotation(float val)
 	{
-		transform.rotation = Quaternion.Euler(0, 0, val);
+		transform.rotation = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, val);
 	}
 	//***************************************************************
     

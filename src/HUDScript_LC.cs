@@ -140,13 +140,13 @@ public class HUDScript_LC : HUDParentScript {
 					mainScript.GoToState((int)GAMESTATE.MAIN_MENU);
 				}
 			}
-			else if(!mainScript.audioLoaded)
-			{
-				GUI.Label(new Rect(w/2-50, h/2, 100, 20), "Loading...");
-			}
 			else
 			{
-				if(GUI.Button(new Rect(w/2-50, h/2-40, 100, 30), "Play"))
+				if(!mainScript.audioLoaded)
+				{
+					GUI.Label(new Rect(w/2-50, h/2-40, 100, 20), "Loading...");
+				}
+				else if(GUI.Button(new Rect(w/2-50, h/2-40, 100, 30), "Play"))
 				{
 					mainScript.GoToState((int)GAMESTATE.NEW_GAME);
 				}
@@ -174,6 +174,10 @@ public class HUDScript_LC : HUDParentScript {
 			if(GUI.Button(new Rect(w/2-60, h/2, 120, 30), "Sound: " + (mainScript.GetSoundEnabled() ? "On" : "Off")))
 			{
 				mainScript.SetSoundEnabled(!mainScript.GetSoundEnabled());
+			}
+			if(androidBillingSupported)
+			{
+				GUI.Label(new Rect(w/2-60, h/2+40, 120, 20), "Store: billing supported");
 			}
 			DrawBackButton(w, h);
 			break;

@@ -71,6 +71,9 @@ public class KnightTests
 		Scene.Run(1);
 		Assert.True(Music("music_regular").isPlaying);
 		Assert.False(Music("music_fast").isPlaying);
+		Play.Player.SetForwardSpeedMin(39.99f);
+		Play.Seconds(0.5f);
+		Assert.Equal(40, Play.Player.GetForwardSpeedMin());
 	}
 
 	/// <summary>Runs frame by frame; the highest the knight gets.</summary>
@@ -202,6 +205,11 @@ public class KnightTests
 		Assert.True(Played("MainGameObj", "HUT"));
 		Play.Seconds(0.8f);
 		Assert.True(Played("HUD", "princess"));
+		Play.Player.SetForwardSpeedMin(25);
+		Play.Place("cornA", Play.Position.x + 4, Play.Position.y - 0.9f);
+		Play.Seconds(0.3f);
+		Assert.True(Played("MainGameObj", "POPCORN"));
+		Assert.True(FloatingText("50"));
 	}
 
 	[Fact]
@@ -275,6 +283,7 @@ public class KnightTests
 		}
 		Assert.True(terrain && rock && chest && pickup, terrain + " " + rock + " " + chest + " " + pickup);
 		Assert.True(GameObject.Find("TriggerVolume_GenerateLevelSection").transform.position.x > 45);
+		Assert.Empty(Debug.errors);
 	}
 
 	[Fact]
@@ -324,9 +333,9 @@ public class KnightTests
 	}
 
 	/// <summary>A level whose castle stands 60 units in, run until the knight hits it.</summary>
-	static void RunToTheCastle(LEVELS level)
+	static void RunToTheCastle(LEVELS level, bool keepPrefs = false)
 	{
-		Play.Knight(level);
+		Play.Knight(level, objectiveEnum.POINTS, keepPrefs);
 		Play.Run();
 		Play.Get<RandomLevelGeneratorScript_LC>("RandomLevelGenerator").SetCastleDistance(60);
 		for (int i = 0; i < 60 * 20 && !Play.Player.IsCastleHit(); i++) Scene.Run(1);
@@ -336,7 +345,10 @@ public class KnightTests
 	[Fact]
 	public void Job12_the_castle_ends_the_level_with_music_leaderboard_and_stats()
 	{
-		RunToTheCastle(LEVELS.BOSS);
+		Play.Knight();
+		PlayerPrefs.SetInt("totalDistanceRun", 84389);
+		PlayerPrefs.Save();
+		RunToTheCastle(LEVELS.BOSS, true);
 		Assert.NotNull(GameObject.Find("wizard"));
 		Assert.Equal(7.5f, Play.Player.GetEndLevelTimerMax());
 		Play.Seconds(1);
@@ -347,7 +359,9 @@ public class KnightTests
 		Assert.True(Play.Shows("Level finished!"));
 		Assert.True(GameObject.Find("music_levelFinished").audio.isPlaying);
 		Assert.Equal(new[] { Play.Player.GetScorePlusBonus() }, OpenFeint.scores["803916"]);
-		Assert.True(PlayerPrefs.GetInt("totalDistanceRun") > 50);
+		Assert.True(PlayerPrefs.GetInt("totalDistanceRun") > 84389 + 50);
+		Assert.Contains("1063122", OpenFeint.unlocked);
+		Assert.Empty(Debug.errors);
 		Play.Click("Menu");
 		Assert.True(Play.Shows("Play"));
 	}
@@ -389,6 +403,8 @@ public class KnightTests
 		Assert.Equal(8, game.orthographicSize, 1);
 		Assert.Equal(2, cam.eulerAngles.z, 1);
 		Assert.Equal(-2 - Play.Player.GetForwardSpeedMin() * 0.0833f, GameObject.Find("dolly").transform.localPosition.z, 1);
+		Assert.Equal(Play.Position.y * 0.6f, GameObject.Find("backgroundCamera").transform.localPosition.y, 2);
+		Assert.Equal(Play.Position.y * 0.2f, GameObject.Find("backgroundCameraB").transform.localPosition.y, 2);
 		Play.Click("Pause");
 		Play.Seconds(1);
 		Assert.Equal(5, Play.Get<Camera>("hudCamera").orthographicSize, 1);
@@ -417,8 +433,10 @@ public class KnightTests
 		Play.Player.DamagePlayer(1, 0);
 		Scene.Run(1);
 		Assert.True(Play.Shows("Hello knight") && Play.Shows("Ouch!") && Play.Shows("Health: 2/3"));
-		Play.Seconds(5);
-		Assert.False(Play.Shows("Hello knight") || Play.Shows("Ouch!"));
+		Play.Seconds(0.6f);
+		Assert.False(Play.Shows("Ouch!"));
+		Play.Seconds(3.5f);
+		Assert.False(Play.Shows("Hello knight"));
 	}
 
 	[Fact]
@@ -435,6 +453,7 @@ public class KnightTests
 		GameObject fx = GameObject.Find("deathGenericFX(Clone)");
 		Assert.True(Played("deathGenericFX(Clone)", "PLAYER_SPIKE_HIT"));
 		Assert.InRange(fx.audio.pitch, 0.8f, 1.2f);
+		Assert.NotEqual(1, fx.audio.pitch);
 		Assert.True(fx.particleEmitter.emit);
 		Assert.Equal(speed * 0.8f, fx.particleEmitter.worldVelocity.x, 3);
 	}

@@ -71,7 +71,7 @@ public class NinjaTests
 		Scene.RunSeconds(0.2f);
 		Assert.False(Ninja.isDead);
 		Assert.True(Play.Get<MeshRenderer>("Player").enabled);
-		Assert.InRange(Position.x, 5, 7);
+		Assert.InRange(Position.x, 2, 4);
 		PastTheBlockTo(50);
 		GameObject.Find("Player").transform.position = new Vector3(50, -11, 0);
 		Scene.RunSeconds(0.5f);
@@ -82,6 +82,7 @@ public class NinjaTests
 		Play.Press("Fire1");
 		RunWhile(() => !Ninja.isDead);
 		Assert.InRange(Position.x, 72, 76);
+		Assert.Empty(Debug.errors);
 	}
 
 	[Fact]

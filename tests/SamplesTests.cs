@@ -15,10 +15,12 @@ public class SamplesTests
 		Assert.InRange(turn.eulerAngles.x, 85, 90.1f);
 		Scene.RunSeconds(0.7f);
 		Assert.Equal(-2, move.position.x, 1);
+		Assert.InRange(turn.eulerAngles.x, 1, 45);
 		Scene.RunSeconds(1);
 		Assert.Equal(0, move.position.x, 1);
 		Assert.True(Play.Shows("iTween can spin"));
 		Play.Click("http://itween.pixelplacement.com");
 		Assert.Equal("http://itween.pixelplacement.com", Application.openedURL);
+		Assert.Empty(Debug.errors);
 	}
 }

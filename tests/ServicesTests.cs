@@ -49,6 +49,8 @@ public class ServicesTests
 	{
 		Play.Knight();
 		Assert.Contains("billingSupportedEvent: True", Play.Log(() => IABAndroidManager.RaiseBillingSupported(true)));
+		Play.Click("Options");
+		Assert.True(Play.Shows("Store: billing supported"));
 		IABAndroidManager.RaisePurchaseSucceeded("remove_ads");
 		Assert.Equal(1, PlayerPrefs.GetInt("remove_ads"));
 		IABAndroidManager.RaisePurchaseSucceeded("gold");

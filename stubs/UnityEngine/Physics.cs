@@ -131,9 +131,9 @@ namespace UnityEngine
 						if (gap > 0) nowTriggers[key] = new[] { a, b };
 						continue;
 					}
-					if (gap < -Touching) continue;
+					if (gap < -Touching || body.isKinematic) continue;
 					nowContacts[key] = new[] { a, b };
-					if (gap <= 0 || body.isKinematic) continue;
+					if (gap <= 0) continue;
 					float direction = (aMin[axis] + aMax[axis]) >= (bMin[axis] + bMax[axis]) ? 1 : -1;
 					Vector3 move = Vector3.zero, v = body.velocity;
 					move[axis] = least * direction;

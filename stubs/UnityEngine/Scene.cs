@@ -57,6 +57,7 @@ namespace UnityEngine
 			toDestroy.Clear();
 			levels.Clear();
 			Time.Reset();
+			Random.seed = 0;
 			Input.Reset();
 			Physics.Reset();
 			GUI.drawn.Clear();
