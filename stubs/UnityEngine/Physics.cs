@@ -119,21 +119,20 @@ namespace UnityEngine
 					a.Bounds(out aMin, out aMax);
 					b.Bounds(out bMin, out bMax);
 					int axis = 0;
-					float least = float.MaxValue, gap = float.MaxValue;
+					float least = float.MaxValue;
 					for (int i = 0; i < 3; i++)
 					{
 						float overlap = Math.Min(aMax[i] - bMin[i], bMax[i] - aMin[i]);
-						gap = Math.Min(gap, overlap);
 						if (overlap < least) { least = overlap; axis = i; }
 					}
 					if (a.isTrigger || b.isTrigger)
 					{
-						if (gap > 0) nowTriggers[key] = new[] { a, b };
+						if (least > 0) nowTriggers[key] = new[] { a, b };
 						continue;
 					}
-					if (gap < -Touching || body.isKinematic) continue;
+					if (least < -Touching || body.isKinematic) continue;
 					nowContacts[key] = new[] { a, b };
-					if (gap <= 0) continue;
+					if (least <= 0) continue;
 					float direction = (aMin[axis] + aMax[axis]) >= (bMin[axis] + bMax[axis]) ? 1 : -1;
 					Vector3 move = Vector3.zero, v = body.velocity;
 					move[axis] = least * direction;
