@@ -48,7 +48,7 @@ public class CastleScript_LC : BaseObjectScript
 			if(triggerChildAnimsOnBreak)
 				TriggerChildAnims();
 			
-			SetRenderMeshVisible(true);
+			SetRenderMeshVisible(!hideMeshOnBreak);
 			
 			if(hideThisObjectsMeshOnBreak)
 				SetRenderMeshVisibleForObject(hideThisObjectsMeshOnBreak,false);

@@ -19,6 +19,10 @@ public class HUDScript_Ninja : HUDParentScript {
 	protected override void Update()
 	{
 		base.Update();
+		if(showLoserMessage > 0.0f)
+		{
+			showLoserMessage -= Time.deltaTime;
+		}
 		if(Input.GetButtonDown("CheatLeft"))
 		{
 			pPlayer.BroadcastMessage("CheatLeft");	
@@ -31,7 +35,7 @@ public class HUDScript_Ninja : HUDParentScript {
 	
 	void ShowLoserMessage()
 	{
-		// Seconds the defeat text stays on screen; OnGUI counts it down.
+		// Seconds the defeat text stays on screen; Update counts it down.
 		showLoserMessage = 5.0f;
 	}
 	
@@ -48,7 +52,6 @@ public class HUDScript_Ninja : HUDParentScript {
 		GUI.Label(new Rect(10,20,150,20), "Spacebar or Mouse");
 		if(showLoserMessage > 0.0f)
 		{
-			showLoserMessage -= Time.deltaTime;
 			GUI.Label(new Rect(150, 200, 300, 100), "You were defeated!!!", LargeTextStyle);
 		}
 		

@@ -307,13 +307,13 @@ public class MainParentScript : BaseObjectScript
   public void PlayLevelFinishedMusic()
   {
 	PauseAllMusic();
+	musicObj_levelFinished.audio.time = 0;
 	if(musicEnabled)
 	{
-		musicObj_levelFinished.audio.time = 0;
 		musicObj_levelFinished.audio.Play();
-		currentSource = musicObj_levelFinished.audio;
-		musicState = (int)MUSICSTATE.LEVEL_FINISHED;
 	}
+	currentSource = musicObj_levelFinished.audio;
+	musicState = (int)MUSICSTATE.LEVEL_FINISHED;
   }
 
   public void SetMusicSpeed(float newSpeed)

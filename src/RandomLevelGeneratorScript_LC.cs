@@ -336,13 +336,13 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
         ResetSpikesCounter();
         ResetHeartCounter();
         ResetSmashTimer();
-        InitCounterValue(pickupCounter);
-        InitCounterValue(obstacleCounter);
-        InitCounterValue(barnCounter);
-        InitCounterValue(windmillCounter);
-        InitCounterValue(chestCounter);
-        InitCounterValue(spikesCounter);
-        InitCounterValue(heartCounter);
+        pickupCounter = InitCounterValue(pickupCounter);
+        obstacleCounter = InitCounterValue(obstacleCounter);
+        barnCounter = InitCounterValue(barnCounter);
+        windmillCounter = InitCounterValue(windmillCounter);
+        chestCounter = InitCounterValue(chestCounter);
+        spikesCounter = InitCounterValue(spikesCounter);
+        heartCounter = InitCounterValue(heartCounter);
 
         // GameObject.Find returns null if the scene has no object with this name, and the next
         // line would then throw.
@@ -446,7 +446,7 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
             return counter;
 
         float newCounter = UnityEngine.Random.value * counter;
-        newCounter = Mathf.Clamp(counter, counter * 0.3f, counter);
+        newCounter = Mathf.Clamp(newCounter, counter * 0.3f, counter);
 
         return newCounter;
     }
@@ -1279,7 +1279,7 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
                 {
                     xAdjustment = UnityEngine.Random.Range(6.0f, 20.0f);
                 }
-                if (newSpawnPos.y > 2.8f && thePlayerScript.GetForwardSpeedMin() > (thePlayerScript.GetForwardSpeedMax() * 0.6))
+                else if (newSpawnPos.y > 2.8f && thePlayerScript.GetForwardSpeedMin() > (thePlayerScript.GetForwardSpeedMax() * 0.6))
                 {
                     xAdjustment = UnityEngine.Random.Range(6.0f, 16.0f);
                 }
@@ -1577,6 +1577,10 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
             {
                 randBush.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
             }
+            else
+            {
+                randBush.transform.localScale = Vector3.one;
+            }
         }
     }
 
@@ -1675,7 +1679,7 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
                 wizardAnim.animation.Play("wizardExplode");
             }
             // Uses wizardSpawn, which is looked up separately from wizardAnim.
-            if (wizardSpawn.particleEmitter != null)
+            if (wizardSpawn != null && wizardSpawn.particleEmitter != null)
             {
                 wizardSpawn.particleEmitter.Emit();
             }
@@ -1714,7 +1718,8 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
         }
         if (theHudScript.GetCurrentLevelNum() == (int)LEVELS.E3_DEMO_WIN)
         {
-            wizardSpawn.transform.localScale = new Vector3(wizardSpawn.transform.localScale.x * 1.25f, wizardSpawn.transform.localScale.y * 1.25f, wizardSpawn.transform.localScale.z * 1.25f);
+            if (wizardSpawn != null)
+                wizardSpawn.transform.localScale = new Vector3(wizardSpawn.transform.localScale.x * 1.25f, wizardSpawn.transform.localScale.y * 1.25f, wizardSpawn.transform.localScale.z * 1.25f);
             StartCoroutine(WizardExplode());
         }
     }

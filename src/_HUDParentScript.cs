@@ -181,11 +181,12 @@ public class HUDParentScript : BaseObjectScript
 		}
 		floatingTextInfos[lastFloatingTextPos].textMesh.transform.position = new Vector3(pos.x + modX, modY, 
 							theCameraScript.hudCamGameObj.transform.position.z + 1);  // Note +1 because +0 would be same as camera, so we won't see it
-		// An all-zero quaternion; the Rotate call that follows sets the z angle from rot.
-		floatingTextInfos[lastFloatingTextPos].textMesh.transform.localRotation = new Quaternion(0, 0, 0, 0);
+		// Starts from no rotation; the Rotate call that follows sets the z angle from rot.
+		floatingTextInfos[lastFloatingTextPos].textMesh.transform.localRotation = Quaternion.identity;
 		floatingTextInfos[lastFloatingTextPos].textMesh.transform.Rotate(Vector3.forward, rot);
 		floatingTextInfos[lastFloatingTextPos].textMesh.scale = new Vector3(scale,scale,scale);  //unity3.5+ and tk2d v0.44 and onn
 		floatingTextInfos[lastFloatingTextPos].centerTextOnPos = centerText;
+		floatingTextInfos[lastFloatingTextPos].moveToActive = false;
 		floatingTextInfos[lastFloatingTextPos].textMesh.Commit();
 	}
 	

@@ -332,12 +332,14 @@ public class KnightTests
 		Assert.False(Play.Player.isDead);
 	}
 
-	/// <summary>A level whose castle stands 60 units in, run until the knight hits it.</summary>
-	static void RunToTheCastle(LEVELS level, bool keepPrefs = false)
+	/// <summary>A level whose castle stands 60 units in, run until the knight hits it; ordered, if given, runs
+	/// once the castle's distance is set.</summary>
+	static void RunToTheCastle(LEVELS level, bool keepPrefs = false, System.Action ordered = null)
 	{
 		Play.Knight(level, objectiveEnum.POINTS, keepPrefs);
 		Play.Run();
 		Play.Get<RandomLevelGeneratorScript_LC>("RandomLevelGenerator").SetCastleDistance(60);
+		if (ordered != null) ordered();
 		for (int i = 0; i < 60 * 20 && !Play.Player.IsCastleHit(); i++) Scene.Run(1);
 		Assert.True(Play.Player.IsCastleHit());
 	}
@@ -348,8 +350,13 @@ public class KnightTests
 		Play.Knight();
 		PlayerPrefs.SetInt("totalDistanceRun", 84389);
 		PlayerPrefs.Save();
-		RunToTheCastle(LEVELS.BOSS, true);
+		RunToTheCastle(LEVELS.BOSS, true, () =>
+		{
+			for (int i = 0; i < 600 && GameObject.Find("castle") == null; i++) Scene.Run(1);
+			Play.Get<CastleScript_LC>("castle").hideMeshOnBreak = true;
+		});
 		Assert.NotNull(GameObject.Find("wizard"));
+		Assert.False(Play.Get<MeshRenderer>("castle").enabled);
 		Assert.Equal(7.5f, Play.Player.GetEndLevelTimerMax());
 		Play.Seconds(1);
 		Assert.Equal(0, Play.Velocity.x);
@@ -379,6 +386,11 @@ public class KnightTests
 		Assert.True(Played("HUD", "princess"));
 		Play.Seconds(2.1f);
 		Assert.Null(GameObject.Find("wizard"));
+
+		RunToTheCastle(LEVELS.E3_DEMO_WIN, false, () => Scene.levels.Remove("LC_wizard"));
+		Play.Seconds(6);
+		Assert.True(Play.Shows("Level finished!"));
+		Assert.Empty(Debug.errors);
 	}
 
 	[Fact]
@@ -425,6 +437,7 @@ public class KnightTests
 		Assert.True(Play.Shows("Bonus: 250/1000"));
 		Assert.True(Play.Shows("Score: " + Play.Player.GetScore()));
 		tk2dTextMesh text = GameObject.Find("_TEXT_CONTAINER").GetComponentsInChildren<tk2dTextMesh>().First(t => t.text == "250");
+		Assert.Equal(1, text.transform.localRotation.w, 3);
 		float y = text.transform.position.y, alpha = text.color.a;
 		Play.Seconds(0.7f);
 		Assert.True(text.transform.position.y > y + 1);
@@ -437,6 +450,12 @@ public class KnightTests
 		Assert.False(Play.Shows("Ouch!"));
 		Play.Seconds(3.5f);
 		Assert.False(Play.Shows("Hello knight"));
+
+		tk2dTextMesh[] texts = GameObject.Find("_TEXT_CONTAINER").GetComponentsInChildren<tk2dTextMesh>();
+		for (int i = 0; i < texts.Length; i++) Play.Hud.AddFloatingText("plain", new Vector3(0, 4 * i, 0), 0, 1);
+		float[] ys = texts.Select(t => t.transform.position.y).ToArray();
+		Play.Seconds(0.2f);
+		for (int i = 0; i < texts.Length; i++) Assert.True(texts[i].transform.position.y > ys[i] + 0.5f);
 	}
 
 	[Fact]

@@ -49,11 +49,11 @@ namespace UnityEngine
 
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-		/// <summary>A quaternion of no length, such as new Quaternion(0, 0, 0, 0), counts as identity.</summary>
+		/// <summary>A quaternion of no length, such as new Quaternion(0, 0, 0, 0), stays as it is, no valid rotation.</summary>
 		internal Quaternion Normalized()
 		{
 			float m = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
-			return m < 1e-6f ? identity : new Quaternion(x / m, y / m, z / m, w / m);
+			return m < 1e-6f ? this : new Quaternion(x / m, y / m, z / m, w / m);
 		}
 
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
