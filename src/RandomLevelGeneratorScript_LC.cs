@@ -1678,7 +1678,7 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
             {
                 wizardAnim.animation.Play("wizardExplode");
             }
-            // Uses wizardSpawn, which is looked up separately from wizardAnim.
+            // wizardSpawn is looked up separately from wizardAnim, so it is checked on its own.
             if (wizardSpawn != null && wizardSpawn.particleEmitter != null)
             {
                 wizardSpawn.particleEmitter.Emit();

@@ -332,14 +332,14 @@ public class KnightTests
 		Assert.False(Play.Player.isDead);
 	}
 
-	/// <summary>A level whose castle stands 60 units in, run until the knight hits it; ordered, if given, runs
-	/// once the castle's distance is set.</summary>
-	static void RunToTheCastle(LEVELS level, bool keepPrefs = false, System.Action ordered = null)
+	/// <summary>A level whose castle stands 60 units in, run until the knight hits it; before, if given, runs
+	/// once the castle's distance is set, before the run to it.</summary>
+	static void RunToTheCastle(LEVELS level, bool keepPrefs = false, System.Action before = null)
 	{
 		Play.Knight(level, objectiveEnum.POINTS, keepPrefs);
 		Play.Run();
 		Play.Get<RandomLevelGeneratorScript_LC>("RandomLevelGenerator").SetCastleDistance(60);
-		if (ordered != null) ordered();
+		if (before != null) before();
 		for (int i = 0; i < 60 * 20 && !Play.Player.IsCastleHit(); i++) Scene.Run(1);
 		Assert.True(Play.Player.IsCastleHit());
 	}
