@@ -12,13 +12,13 @@ public class AmbientPickupScript_LC : PickupParentScript
 	public override void PlaySound()
 	{
 		if(isCorn)
-			BaseObjectScript.mainScript.PlayThisSound(8);
+			BaseObjectScript.mainScript.PlayThisSound((int)soundEnum.POPCORN);
 		else if(isHay)
-			BaseObjectScript.mainScript.PlayThisSound(5);
+			BaseObjectScript.mainScript.PlayThisSound((int)soundEnum.HAY);
 		else if(isHut)
 			StartCoroutine(PlayHutSounds() );
 		else if(isScarecrow)
-			BaseObjectScript.mainScript.PlayThisSound(13);
+			BaseObjectScript.mainScript.PlayThisSound((int)soundEnum.SCARECROW);
 	}
 
 	/// <summary>
@@ -41,7 +41,7 @@ public class AmbientPickupScript_LC : PickupParentScript
 
 	IEnumerator PlayHutSounds()
 	{
-		BaseObjectScript.mainScript.PlayThisSound(12);
+		BaseObjectScript.mainScript.PlayThisSound((int)soundEnum.HUT);
 		// The hut's second sound follows 0.75 seconds after the first.
 		yield return new WaitForSeconds(0.75f);
 		BaseObjectScript.theHudScript.PlayPrincessSound();

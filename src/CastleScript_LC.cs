@@ -54,7 +54,7 @@ public class CastleScript_LC : BaseObjectScript
 				SetRenderMeshVisibleForObject(hideThisObjectsMeshOnBreak,false);
 			
 			if(castleNum == 0)
-				BaseObjectScript.mainScript.PlayThisSound(1);
+				BaseObjectScript.mainScript.PlayThisSound((int)soundEnum.CASTLE_INFLATED_POP);
 			
 			isBroken = true;
 		}
@@ -93,10 +93,10 @@ public class CastleScript_LC : BaseObjectScript
 			break;
 			
 		case 1:
-			BaseObjectScript.mainScript.PlayThisSound(10);
+			BaseObjectScript.mainScript.PlayThisSound((int)soundEnum.CASTLE_BREAK_CARDBOARD);
 			
 			yield return new WaitForSeconds(2.85f);
-			BaseObjectScript.mainScript.PlayThisSound(11);
+			BaseObjectScript.mainScript.PlayThisSound((int)soundEnum.CASTLE_BREAK_CARDBOARD_B);
 			
 			yield return new WaitForSeconds(0.1f);
 			fxEmitter.emit = true;
@@ -106,11 +106,11 @@ public class CastleScript_LC : BaseObjectScript
 			break;
 			
 		case 2:
-			BaseObjectScript.mainScript.PlayThisSound(10);
+			BaseObjectScript.mainScript.PlayThisSound((int)soundEnum.CASTLE_BREAK_CARDBOARD);
 			fxEmitter.Emit();
 			
 			yield return new WaitForSeconds(3.35f);
-			BaseObjectScript.mainScript.PlayThisSound(11);
+			BaseObjectScript.mainScript.PlayThisSound((int)soundEnum.CASTLE_BREAK_CARDBOARD_B);
 			
 			yield return new WaitForSeconds(0.1f);
 			fxEmitterB.emit = true;

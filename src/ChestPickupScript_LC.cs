@@ -76,7 +76,7 @@ public class ChestPickupScript_LC : PickupScript_LC
 	//sound made when chest is first picked up
 	public override void PlaySound()
 	{
-		mainScript.PlayThisSound(2); //chest pick up noise
+		mainScript.PlayThisSound((int)soundEnum.CHEST); //chest pick up noise
 	}
 
 	//moves slowly across the ground. when picked up, accellerates along with player

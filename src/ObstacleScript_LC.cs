@@ -11,11 +11,11 @@ public class ObstacleScript_LC : ObstacleParentScript
 	{
 		if(isRock)
 		{
-			mainScript.PlayThisSound(9);
+			mainScript.PlayThisSound((int)soundEnum.ROCK_BREAK);
 		}
 		else
 		{
-			mainScript.PlayThisSound(6);
+			mainScript.PlayThisSound((int)soundEnum.PLAYER_SPIKE_HIT);
 		}
 	}
 	

@@ -43,7 +43,7 @@ public class PickupScript_LC : PickupParentScript
 
 	public override void PlaySound()
 	{
-		mainScript.PlayThisSound(0);
+		mainScript.PlayThisSound((int)soundEnum.ATTACK_PICKUP);
 	}
 
 	public override void ResetObject()

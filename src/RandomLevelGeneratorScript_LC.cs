@@ -1683,7 +1683,7 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
             {
                 wizardSpawn.particleEmitter.Emit();
             }
-            mainScript.PlayThisSound(7);
+            mainScript.PlayThisSound((int)soundEnum.PLAYER_TERRAIN_HIT);
         }
         yield return new WaitForSeconds(4.0f);
 

@@ -136,9 +136,9 @@ public class RollerSquibScript : BaseObjectScript
 			if(playSound && mainScript.GetSoundEnabled())
 			{
 				if(chickenNum == 1)
-					mainScript.PlayThisSound(3);
+					mainScript.PlayThisSound((int)soundEnum.CHICKEN_A);
 				else if(chickenNum == 2)
-					mainScript.PlayThisSound(4);
+					mainScript.PlayThisSound((int)soundEnum.CHICKEN_B);
 			}
 			
 			// particles
