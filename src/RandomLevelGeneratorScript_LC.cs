@@ -892,7 +892,7 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
         if (castleDist < 0)
             castleDistance = 9999999.0f;
         else
-            castleDistance = (float)castleDist;
+            castleDistance = castleDist;
     }
 
     /// <summary>
@@ -945,7 +945,7 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
         }
         SpawnTerrain(nextPiece.terrainNum, this.newSpawnPos, nextPiece.extraSpawnDist.x, allowExtraFloor);
         //spawn objects
-        Vector3 headObjSize = new Vector3(this.newSpawnPos.x, this.newSpawnPos.y + terrainSize[1][lastTerrainSpawned], 0.0f);
+        Vector3 objSpawnPos = new Vector3(this.newSpawnPos.x, this.newSpawnPos.y + terrainSize[1][lastTerrainSpawned], 0.0f);
         switch (nextPiece.objectToSpawn)
         {
             case (int)TERRAIN_OBJECT_SPAWNED_LAST.BARN:
@@ -956,17 +956,17 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
                 {
                     if (barnA != null)
                     {
-                        barnA.transform.position = headObjSize;
+                        barnA.transform.position = objSpawnPos;
                         // A barn brings a chicken whenever the level's chicken chance is above
                         // zero. The cap is still applied.
-                        SpawnRandomChickens(headObjSize, false);
+                        SpawnRandomChickens(objSpawnPos, false);
                     }
                 }
                 else
                 {
                     if (hutA != null)
                     {
-                        hutA.transform.position = headObjSize;
+                        hutA.transform.position = objSpawnPos;
                         hutA.BroadcastMessage("ResetObject");
                     }
                 }
@@ -978,33 +978,33 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
                 if (spiketrapB.transform.position.x < thePlayer.transform.position.x - 20.0f)
                 {
                     // Trap A sits 0.5-2 past the piece start, and trap B 3.5-4.5 past trap A.
-                    headObjSize = new Vector3(headObjSize.x + UnityEngine.Random.Range(0.5f, 2.0f), headObjSize.y, headObjSize.z);
-                    spiketrapA.transform.position = headObjSize;
-                    headObjSize = new Vector3(headObjSize.x + UnityEngine.Random.Range(3.5f, 4.5f), headObjSize.y, headObjSize.z);
-                    spiketrapB.transform.position = headObjSize;
+                    objSpawnPos = new Vector3(objSpawnPos.x + UnityEngine.Random.Range(0.5f, 2.0f), objSpawnPos.y, objSpawnPos.z);
+                    spiketrapA.transform.position = objSpawnPos;
+                    objSpawnPos = new Vector3(objSpawnPos.x + UnityEngine.Random.Range(3.5f, 4.5f), objSpawnPos.y, objSpawnPos.z);
+                    spiketrapB.transform.position = objSpawnPos;
                 }
                 break;
             case (int)TERRAIN_OBJECT_SPAWNED_LAST.WINDMILL:
                 if (obstacleSpawnValid[lastTerrainSpawned])
-                    SpawnWindmill(headObjSize);
+                    SpawnWindmill(objSpawnPos);
                 break;
             case (int)TERRAIN_OBJECT_SPAWNED_LAST.CASTLE:
-                SpawnCastle(headObjSize);
+                SpawnCastle(objSpawnPos);
                 break;
             case (int)TERRAIN_OBJECT_SPAWNED_LAST.NONE:
                 // A due chest takes the pickup slot. Obstacles are rolled separately on the same
                 // piece.
                 if (chestCounter < 0.0f && numChests < numChestsMax)
                 {
-                    Vector3 chestSpawnPos = new Vector3(headObjSize.x, headObjSize.y + UnityEngine.Random.Range(4.0f, 7.0f), headObjSize.z);
+                    Vector3 chestSpawnPos = new Vector3(objSpawnPos.x, objSpawnPos.y + UnityEngine.Random.Range(4.0f, 7.0f), objSpawnPos.z);
                     SpawnChest(chestSpawnPos);
                     ResetChestCounter();
                 }
-                else if (pickupCounter < 0.0f && pickupSpawnValid[lastTerrainSpawned] && castleSpawned == false && SpawnRandomPickup(headObjSize, terrainSize[0][lastTerrainSpawned]))
+                else if (pickupCounter < 0.0f && pickupSpawnValid[lastTerrainSpawned] && castleSpawned == false && SpawnRandomPickup(objSpawnPos, terrainSize[0][lastTerrainSpawned]))
                 {
                     ResetPickupCounter();
                 }
-                if (obstacleCounter < 0.0f && obstacleSpawnValid[lastTerrainSpawned] && castleSpawned == false && SpawnRandomObstacle(headObjSize))
+                if (obstacleCounter < 0.0f && obstacleSpawnValid[lastTerrainSpawned] && castleSpawned == false && SpawnRandomObstacle(objSpawnPos))
                 {
                     ResetObstacleCounter();
                 }
@@ -1060,7 +1060,7 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
         // A second check, so callers that skip it still cannot place obstacles on unmarked pieces.
         if (obstacleSpawnValid[lastTerrainSpawned] == false)
             return false;
-        Vector3 spiketrapPos;
+        Vector3 obstaclePos;
         float rand = UnityEngine.Random.Range(0.0f, 10.0f);
 
         // smash mode makes large floor obstacles, but don't
@@ -1069,23 +1069,23 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
         {
             // The rock's x stays at least 3 units from the piece end, and it sits 0.85 above the
             // piece.
-            spiketrapPos = new Vector3(UnityEngine.Random.Range(0.5f, terrainSize[0][lastTerrainSpawned] - 3.0f), 0.85f, 0.0f);
-            spiketrapPos += pos;
-            float magnitude = (barnA.transform.position - spiketrapPos).magnitude;
+            obstaclePos = new Vector3(UnityEngine.Random.Range(0.5f, terrainSize[0][lastTerrainSpawned] - 3.0f), 0.85f, 0.0f);
+            obstaclePos += pos;
+            float distToBarn = (barnA.transform.position - obstaclePos).magnitude;
             // Rocks within 20 of the barn are refused. The counter stays due, so the next piece
             // tries again.
-            if (magnitude < 20.0f)
+            if (distToBarn < 20.0f)
                 return false;
 
             // choose a rock
             if (useRockA == true)
             {
-                rockA.transform.position = spiketrapPos;
+                rockA.transform.position = obstaclePos;
                 rockA.SendMessage("ResetObject");
             }
             else
             {
-                rockB.transform.position = spiketrapPos;
+                rockB.transform.position = obstaclePos;
                 rockB.SendMessage("ResetObject");
             }
             // The two rocks alternate, so the previous one stays in place while the new one is
@@ -1099,19 +1099,18 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
         // corn and scarecrow
         if (rand < (objSpawnChance[0] + objSpawnChance[3] + (platsSinceLastObj[3] * objSpawnModifier[3])) && terrainSize[0][lastTerrainSpawned] > 5.0f)
         {
-            float randChance1 = UnityEngine.Random.value;
             // 60% corn, otherwise scarecrow. Each is used only once it is 10 behind the player.
-            if (randChance1 > 0.4f && cornA.transform.position.x < thePlayer.transform.position.x - 10.0f)
+            if (UnityEngine.Random.value > 0.4f && cornA.transform.position.x < thePlayer.transform.position.x - 10.0f)
             {
-                spiketrapPos = new Vector3(2.0f + pos.x, pos.y, pos.z);
-                cornA.transform.position = spiketrapPos;
+                obstaclePos = new Vector3(2.0f + pos.x, pos.y, pos.z);
+                cornA.transform.position = obstaclePos;
                 cornA.BroadcastMessage("ResetObject");
                 platsSinceLastObj[3] = 0;
             }
             else if (scarecrowA.transform.position.x < thePlayer.transform.position.x - 10.0f)
             {
-                spiketrapPos = new Vector3(2.0f + pos.x, pos.y, pos.z);
-                scarecrowA.transform.position = spiketrapPos;
+                obstaclePos = new Vector3(2.0f + pos.x, pos.y, pos.z);
+                scarecrowA.transform.position = obstaclePos;
                 scarecrowA.BroadcastMessage("ResetObject");
                 platsSinceLastObj[3] = 0;
             }
@@ -1124,21 +1123,21 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
         if (rand < (objSpawnChance[0] + objSpawnChance[3] + objSpawnChance[2] + (platsSinceLastObj[2] * objSpawnModifier[2])))
         {
             // The haystack stays 1 unit inside each end of the piece, at 1.25 above its surface.
-            spiketrapPos = new Vector3(UnityEngine.Random.Range(1.0f, terrainSize[0][lastTerrainSpawned] - 1.0f), 1.25f, 0.0f);
-            spiketrapPos += pos;
+            obstaclePos = new Vector3(UnityEngine.Random.Range(1.0f, terrainSize[0][lastTerrainSpawned] - 1.0f), 1.25f, 0.0f);
+            obstaclePos += pos;
 
             if (useHaystackA == true)
             {
-                haystackA.transform.position = spiketrapPos;
+                haystackA.transform.position = obstaclePos;
                 haystackA.SendMessage("ResetObject");
             }
             else
             {
-                haystackB.transform.position = spiketrapPos;
+                haystackB.transform.position = obstaclePos;
                 haystackB.SendMessage("ResetObject");
             }
             // Chickens at haystacks roll against the chicken chance, unlike barns.
-            SpawnRandomChickens(spiketrapPos, true);
+            SpawnRandomChickens(obstaclePos, true);
             useHaystackA = !useHaystackA;
 
             platsSinceLastObj[2] = 0;
@@ -1170,8 +1169,8 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
         // The count rises only when the controller actually spawns one.
         if (theObjectsControllerScript.SpawnRoller(pos))
             numChickens++;
-        if (numChickens > 3)
-            numChickens = 3;
+        if (numChickens > numChickensMax)
+            numChickens = numChickensMax;
     }
 
     public void ChickenWasDeleted()
@@ -1193,8 +1192,8 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
     {
         if (theObjectsControllerScript.SpawnChest(pos))
             numChests++;
-        if (numChests > 3)
-            numChests = 3;
+        if (numChests > numChestsMax)
+            numChests = numChestsMax;
     }
 
     private void PopulateTerrainSpawnList(Vector2 newSpawnPos)
@@ -1520,10 +1519,10 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
         GameObject randBush = null;
         // The decoration sits 0.75-1.5 in front of or behind the track on z, and 2.5-8.75 along
         // the piece.
-        float xPos = UnityEngine.Random.Range(0.75f, 1.5f);
+        float zOffset = UnityEngine.Random.Range(0.75f, 1.5f);
         if (UnityEngine.Random.value > 0.5f)
-            xPos *= -1.0f;
-        Vector3 newBushPos = new Vector3(UnityEngine.Random.Range(2.5f, 8.75f), 0.0f, xPos);
+            zOffset *= -1.0f;
+        Vector3 newBushPos = new Vector3(UnityEngine.Random.Range(2.5f, 8.75f), 0.0f, zOffset);
         newBushPos += pos;
         // The cycle runs 0-7 but only 0-4 have a prop, so three in eight picks place nothing.
         bushToSpawn++;
@@ -1591,7 +1590,7 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
     public GameObject SpawnObject(Object obj, Vector3 pos)
     {
         GameObject temp = Instantiate(obj) as GameObject;
-        temp.transform.position = new Vector3(pos.x, pos.y, pos.z);
+        temp.transform.position = pos;
         return temp;
     }
 
@@ -1657,8 +1656,7 @@ public class RandomLevelGeneratorScript_LC : BaseObjectScript
         }
 
         // The wizard loads only after the castle finishes.
-        AsyncOperation async2 = Application.LoadLevelAdditiveAsync("LC_wizard");
-        yield return async2;
+        yield return Application.LoadLevelAdditiveAsync("LC_wizard");
         wizardSpawn = GameObject.Find("wizard");
     }
     
