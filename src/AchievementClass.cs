@@ -3,16 +3,16 @@ using UnityEngine;
 public class AchievementClass : BaseObjectScript
 {
 	/// <summary>
-	/// One flag per award number, indices 0 to 33; any other number throws
+	/// One flag per award number, indices 0 to MAX_OPTIONS - 1; any other number throws
 	/// IndexOutOfRangeException.
 	/// </summary>
 	private bool[] achievementCompleted;
 	
 	protected override void Start()
 	{
-		// Sized 34 to match the highest award number, 33, used below.
-		achievementCompleted = new bool[34];
-		for(int i=0; i < 34; ++i) { achievementCompleted[i] = false; }
+		// One slot for each award in awardEnum.
+		achievementCompleted = new bool[(int)awardEnum.MAX_OPTIONS];
+		for(int i=0; i < (int)awardEnum.MAX_OPTIONS; ++i) { achievementCompleted[i] = false; }
 	}
 	
 	public bool IsAchievementCompleted(int awardNum)
@@ -26,10 +26,10 @@ public class AchievementClass : BaseObjectScript
 		achievementCompleted[awardNum] = true;
 	}
 	
-	private int GetAchievementNumFromString(string s)
+	private int GetAchievementNumFromString(string awardName)
 	{
 		// The award's number is its place in awardEnum.
-		return (int)System.Enum.Parse(typeof(awardEnum), s);
+		return (int)System.Enum.Parse(typeof(awardEnum), awardName);
 	}
 	
 	public void LogCompletedAchievements()
@@ -50,78 +50,78 @@ public class AchievementClass : BaseObjectScript
 	{
 		if(theHudScript.IsOpenFeintEnabled())
   		{
-			int achievementString = 0;
-			// Numbers 14, 15 and 16 have no case and keep 0.
+			int achievementId = 0;
+			// Awards with no case here keep 0.
 			switch(awardNum)
 			{
-			case 33:
-				achievementString = 1060862;
+			case (int)awardEnum.FACEBOOK:
+				achievementId = 1060862;
 				break;
-			case 17:
-				achievementString = 1062472;
+			case (int)awardEnum.CHICKEN_PUNTS_5000:
+				achievementId = 1062472;
 				break;
-			case 22:
-				achievementString = 1063102;
+			case (int)awardEnum.TREASURE_LOOTS_4000:
+				achievementId = 1063102;
 				break;
-			case 27:
-				achievementString = 1063112;
+			case (int)awardEnum.ROCKS_SMASHED_3000:
+				achievementId = 1063112;
 				break;
-			case 29:
-				achievementString = 1063132;
+			case (int)awardEnum.PLAYER_IN_AIR_12:
+				achievementId = 1063132;
 				break;
-			case 30:
-				achievementString = 1063152;
+			case (int)awardEnum.PLAYER_ZERO_BONUS:
+				achievementId = 1063152;
 				break;
-			case 31:
-				achievementString = 1063122;
+			case (int)awardEnum.PLAYER_MARATHON_RUN:
+				achievementId = 1063122;
 				break;
-			case 32:
-				achievementString = 1063142;
+			case (int)awardEnum.CHESTS_LOOTED_IN_AIR_7:
+				achievementId = 1063142;
 				break;
-			case 0:
-				achievementString = 1062802;
+			case (int)awardEnum.ONE:
+				achievementId = 1062802;
 				break;
-			case 1:
-				achievementString = 1062812;
+			case (int)awardEnum.TWO_BONUS:
+				achievementId = 1062812;
 				break;
-			case 2:
-				achievementString = 1062822;
+			case (int)awardEnum.THREE:
+				achievementId = 1062822;
 				break;
-			case 3:
-				achievementString = 1062832;
+			case (int)awardEnum.FIVE_BONUS:
+				achievementId = 1062832;
 				break;
-			case 4:
-				achievementString = 1062842;
+			case (int)awardEnum.NINE:
+				achievementId = 1062842;
 				break;
-			case 5:
-				achievementString = 1062892;
+			case (int)awardEnum.TEN_BONUS:
+				achievementId = 1062892;
 				break;	
-			case 6:
-				achievementString = 1062872;
+			case (int)awardEnum.FOURTEEN:
+				achievementId = 1062872;
 				break;
-			case 7:
-				achievementString = 1062912;
+			case (int)awardEnum.FIFTEEN_BONUS:
+				achievementId = 1062912;
 				break;
-			case 8:
-				achievementString = 1062942;
+			case (int)awardEnum.TWENTY:
+				achievementId = 1062942;
 				break;
-			case 9:
-				achievementString = 1063052;
+			case (int)awardEnum.TWENTYONE_BONUS:
+				achievementId = 1063052;
 				break;
-			case 10:
-				achievementString = 1063062;
+			case (int)awardEnum.TWENTYTWO_BONUS:
+				achievementId = 1063062;
 				break;
-			case 11:
-				achievementString = 1063072;
+			case (int)awardEnum.TWENTYTHREE_BONUS:
+				achievementId = 1063072;
 				break;
-			case 13:
-				achievementString = 1063082;
+			case (int)awardEnum.TWENTYFOUR_BONUS:
+				achievementId = 1063082;
 				break;
-			case 12:
-				achievementString = 1063092;
+			case (int)awardEnum.TWENTYFOUR:
+				achievementId = 1063092;
 				break;
 			}
-			OpenFeint.UnlockAchievement("" + achievementString);
+			OpenFeint.UnlockAchievement("" + achievementId);
 			// Set whether or not the switch matched, but only when the enabled check above passed.
 			achievementCompleted[awardNum] = true;
 			Debug.Log("AwardAchievement_Iphone: " + awardNum + ", " + (100.0f) + "%");
