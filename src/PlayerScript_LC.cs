@@ -118,7 +118,7 @@ public class PlayerScript_LC : PlayerParentScript {
 		{
 			chestsKickedInAir++;
 			if (chestsKickedInAir == 7)
-				BaseObjectScript.theAchievementScript.AwardAchievement(32);
+				BaseObjectScript.theAchievementScript.AwardAchievement((int)awardEnum.CHESTS_LOOTED_IN_AIR_7);
 		}
 	}
 	
@@ -179,9 +179,9 @@ public class PlayerScript_LC : PlayerParentScript {
 	
 	// Update is called once per frame
 	override protected void Update () {
-		// Only gameplay state 1 runs the player; any other state freezes input, physics overrides,
+		// Only MAIN_GAME runs the player; any other state freezes input, physics overrides,
 		// timers and scoring for this frame.
-		if (BaseObjectScript.mainScript.gameState != 1)
+		if (BaseObjectScript.mainScript.gameState != (int)GAMESTATE.MAIN_GAME)
 			return;
 		
 		base.Update();
@@ -252,7 +252,7 @@ public class PlayerScript_LC : PlayerParentScript {
 						}
 					}
 					
-					if (BaseObjectScript.mainScript.gameState == 1)
+					if (BaseObjectScript.mainScript.gameState == (int)GAMESTATE.MAIN_GAME)
 					{
 			        	if (touch.position.x < Screen.width * 0.1)
 			        	{
@@ -308,17 +308,17 @@ public class PlayerScript_LC : PlayerParentScript {
 				rightScreenIsBeingTouched = newRight;
 			}
 			
-			bool isGroundPound = false;
-			// Any left-side hold outside the castle sets isGroundPound, which Jump only uses to
+			bool isJumpHeld = false;
+			// Any left-side hold outside the castle sets isJumpHeld, which Jump only uses to
 			// hide the jump button.
 			if (!IsCastleHit() && leftScreenIsBeingTouched )
-				isGroundPound = true;
+				isJumpHeld = true;
 			
 			//jump
 			if (numJumpsLeft > 0 && isJumpPressed == (int)INPUT.NEWLYDOWN && !IsCastleHit())
 			{
 				bool pauseTouched = false;
-				if (BaseObjectScript.mainScript.gameState == 1)
+				if (BaseObjectScript.mainScript.gameState == (int)GAMESTATE.MAIN_GAME)
 					if (Input.mousePosition.x < Screen.width * 0.1f)
 						if (Input.mousePosition.y > (Screen.height - Screen.width * 0.1f))
 						{
@@ -359,7 +359,7 @@ public class PlayerScript_LC : PlayerParentScript {
 			// (boostTime above 0.25), or once for an attack when not already rising at 1 or more.
 			if (jumpMeter > 0 || ((isboosting && boostTime > 0.25f) || (needAttackBoost && rigidbody.velocity.y < 1)))
 			{
-				Jump(isGroundPound);
+				Jump(isJumpHeld);
 			}
 			else if (isJumpPressed == (int)INPUT.HELD)
 			{
@@ -444,9 +444,9 @@ public class PlayerScript_LC : PlayerParentScript {
 			
 			if (isOnGround > 0)
 			{
-				// Landing after more than 12 seconds airborne awards achievement 29.
+				// Landing after more than 12 seconds airborne awards PLAYER_IN_AIR_12.
 				if (inAirTimer > 12)
-					BaseObjectScript.theAchievementScript.AwardAchievement(29);
+					BaseObjectScript.theAchievementScript.AwardAchievement((int)awardEnum.PLAYER_IN_AIR_12);
 				inAirTimer = 0;
 			}
 			else
@@ -509,11 +509,11 @@ public class PlayerScript_LC : PlayerParentScript {
 				totalDistanceRun += 1;
 				distanceTracker += 1;
 				
-				// Scoring types 5, 7, 8 and 9 get no distance points.
-				if (BaseObjectScript.theHudScript.GetCurrentScoringType()!=8 && 
-					BaseObjectScript.theHudScript.GetCurrentScoringType()!=7 &&
-					BaseObjectScript.theHudScript.GetCurrentScoringType()!=9 &&
-					BaseObjectScript.theHudScript.GetCurrentScoringType()!=5 )
+				// Long-jump and endless chicken, chest and destruction objectives get no distance points.
+				if (BaseObjectScript.theHudScript.GetCurrentScoringType()!=(int)objectiveEnum.ENDLESS_CHESTS && 
+					BaseObjectScript.theHudScript.GetCurrentScoringType()!=(int)objectiveEnum.ENDLESS_CHICKENS &&
+					BaseObjectScript.theHudScript.GetCurrentScoringType()!=(int)objectiveEnum.ENDLESS_DESTRUCTION &&
+					BaseObjectScript.theHudScript.GetCurrentScoringType()!=(int)objectiveEnum.LONGJUMP )
 				{
 					// Points per meter scale with speed: half speed gives (int)(0.5*20) = 10.
 					IncreaseScore((int)(speedFraction * 20));
@@ -637,8 +637,8 @@ public class PlayerScript_LC : PlayerParentScript {
 		// needAttackBoost lifts for one frame only.
 		needAttackBoost = false;
 		
-		Vector3 visualvel = rigidbody.velocity;
-		rigidbody.velocity = new Vector3(visualvel.x, jumpValue, visualvel.z);
+		Vector3 currentVel = rigidbody.velocity;
+		rigidbody.velocity = new Vector3(currentVel.x, jumpValue, currentVel.z);
 		if (isJumpHeld)
 			BaseObjectScript.theHudScript.SetJumpButtonVisible(false);
 	}
@@ -760,22 +760,22 @@ public class PlayerScript_LC : PlayerParentScript {
 			{
 				myBoostTrailEmitter.enabled = true;
 				
-				float multMult = 1.0f;
+				float widthMult = 1.0f;
 				// Boost trail width by time left: full for most of the boost, then fading linearly
 				// over the last 0.5 seconds to zero.
 				if (boostTime > 1)
 				{
-					multMult = 1.0f/boostTime;
+					widthMult = 1.0f/boostTime;
 				}
 				if (boostTime < 0.5)
 				{
-					multMult = boostTime/0.5f;
+					widthMult = boostTime/0.5f;
 				}
 				else
 				{
-					multMult = 1;
+					widthMult = 1;
 				}
-				myBoostTrailEmitter.startWidth= speedFraction * boostTrailWidthMax * multMult;
+				myBoostTrailEmitter.startWidth= speedFraction * boostTrailWidthMax * widthMult;
 				myBoostTrailEmitter.endWidth = myBoostTrailEmitter.startWidth*0.5f;
 			}
 		}
@@ -910,7 +910,7 @@ public class PlayerScript_LC : PlayerParentScript {
 	
 	void LevelFinished()
 	{
-		BaseObjectScript.mainScript.GoToState(0);
+		BaseObjectScript.mainScript.GoToState((int)GAMESTATE.MAIN_MENU);
 		BaseObjectScript.theHudScript.LevelFinished();
 		AwardStatAchievements();
 		SavePlayerStats();
@@ -921,13 +921,13 @@ public class PlayerScript_LC : PlayerParentScript {
 		// Lifetime stats are loaded from PlayerPrefs in Start and saved in SavePlayerStats, so
 		// these limits count across all runs.
 		if (totalDistanceRun >= 84390)
-			BaseObjectScript.theAchievementScript.AwardAchievement(31);
+			BaseObjectScript.theAchievementScript.AwardAchievement((int)awardEnum.PLAYER_MARATHON_RUN);
 		if (chickensKicked > 5000)
-			BaseObjectScript.theAchievementScript.AwardAchievement(17);
+			BaseObjectScript.theAchievementScript.AwardAchievement((int)awardEnum.CHICKEN_PUNTS_5000);
 		if (treasuresLooted > 4000)
-			BaseObjectScript.theAchievementScript.AwardAchievement(22);
+			BaseObjectScript.theAchievementScript.AwardAchievement((int)awardEnum.TREASURE_LOOTS_4000);
 		if (rocksSmashed > 3000)
-			BaseObjectScript.theAchievementScript.AwardAchievement(27);
+			BaseObjectScript.theAchievementScript.AwardAchievement((int)awardEnum.ROCKS_SMASHED_3000);
 	}
 	
 	void SavePlayerStats()
@@ -993,8 +993,8 @@ public class PlayerScript_LC : PlayerParentScript {
 			justDamagedTime = 0;
 			
 			jumpMeter = 0;
-			isJumpPressed = 0;
-			isMeatPressed = 0;
+			isJumpPressed = (int)INPUT.NONE;
+			isMeatPressed = (int)INPUT.NONE;
 			
 			rigidbody.velocity = new Vector3(0.0f, 0.0f, 0.0f);
 			
@@ -1147,8 +1147,8 @@ public class PlayerScript_LC : PlayerParentScript {
 	
 	private void CleanEnvironment(bool isReset)
 	{
-		GameObject[] terrain = GameObject.FindGameObjectsWithTag("Environment");
-		foreach (GameObject obj in terrain)
+		GameObject[] environment = GameObject.FindGameObjectsWithTag("Environment");
+		foreach (GameObject obj in environment)
 		{
 			if (obj.name == "barnA" ||
 				obj.name == "bush1" ||
@@ -1175,8 +1175,8 @@ public class PlayerScript_LC : PlayerParentScript {
 	{
 		if (isReset)
 		{
-			GameObject[] terrain = GameObject.FindGameObjectsWithTag("Castle");
-			foreach (GameObject obj in terrain)
+			GameObject[] castles = GameObject.FindGameObjectsWithTag("Castle");
+			foreach (GameObject obj in castles)
 			{
 				Destroy(obj);
 			}
@@ -1185,8 +1185,8 @@ public class PlayerScript_LC : PlayerParentScript {
 	
 	private void CleanSquib(bool isReset)
 	{
-		GameObject[] terrain = GameObject.FindGameObjectsWithTag("Squib");
-		foreach (GameObject obj in terrain)
+		GameObject[] squibs = GameObject.FindGameObjectsWithTag("Squib");
+		foreach (GameObject obj in squibs)
 		{
 			if (isReset && obj.transform.position.x > startPos)
 				Destroy(obj);
@@ -1265,11 +1265,11 @@ public class PlayerScript_LC : PlayerParentScript {
 		if (isDead)
 			return;
 		
-		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==7)
+		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==(int)objectiveEnum.ENDLESS_CHICKENS)
 			return;
-		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==9)
+		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==(int)objectiveEnum.ENDLESS_DESTRUCTION)
 			return;
-		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==5)
+		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==(int)objectiveEnum.LONGJUMP)
 			return;
 		
 		Vector3 screenPos = BaseObjectScript.theCameraScript.camGameObj.camera.WorldToScreenPoint(objPos);
@@ -1297,7 +1297,7 @@ public class PlayerScript_LC : PlayerParentScript {
 		// Touches are capped at 50, so a chest pays at most 1250 and a chicken at most 750.
 		numPlayerTouches = Mathf.Clamp(numPlayerTouches, 0, 50);
 		int amount = numPlayerTouches * 25;
-		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==3)
+		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==(int)objectiveEnum.CHESTS)
 		{
 			SetBonusScore( GetBonusScore() + amount );
 			BaseObjectScript.theHudScript.ShowBonusObjectiveProgress();
@@ -1326,7 +1326,7 @@ public class PlayerScript_LC : PlayerParentScript {
 		
 		numPlayerTouches = Mathf.Clamp(numPlayerTouches, 0, 50);
 		int amount = numPlayerTouches * 15;
-		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==2)
+		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==(int)objectiveEnum.CHICKENS)
 		{
 			SetBonusScore( GetBonusScore() + amount );
 			BaseObjectScript.theHudScript.ShowBonusObjectiveProgress();
@@ -1351,9 +1351,9 @@ public class PlayerScript_LC : PlayerParentScript {
 		if (isDead)
 			return;
 		
-		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==8)
+		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==(int)objectiveEnum.ENDLESS_CHESTS)
 			return;
-		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==7)
+		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==(int)objectiveEnum.ENDLESS_CHICKENS)
 			return;
 		
 		bool gradientSpecial = false;
@@ -1377,7 +1377,7 @@ public class PlayerScript_LC : PlayerParentScript {
 		// Each smash pays amount times the current combo, with the combo capped at 50: a 10-point
 		// rock on combo 3 pays 30.
 		int totalAmount = amount * numCombos;
-		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==4)
+		if (BaseObjectScript.theHudScript.GetCurrentScoringType()==(int)objectiveEnum.DESTRUCTION)
 		{
 			SetBonusScore( GetBonusScore() + totalAmount );
 			BaseObjectScript.theHudScript.ShowBonusObjectiveProgress();
