@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// gameState 6 means paused; GoToState(2) starts a game and then sets the state to 7.
+/// gameState PAUSED means paused; GoToState(NEW_GAME) starts a game and then sets the state to
+/// RESUME_GAME.
 /// </summary>
 public class MainParentScript : BaseObjectScript
 {
@@ -52,7 +53,7 @@ public class MainParentScript : BaseObjectScript
   }
   public bool IsGamePaused()
   {
-	if(gameState == 6)
+	if(gameState == (int)GAMESTATE.PAUSED)
 	{
 		return true;
 	} else
@@ -65,7 +66,7 @@ public class MainParentScript : BaseObjectScript
   {
     musicEnabled = enable;
 	// While paused, music stays paused even when it is enabled.
-	if(gameState != 6)
+	if(gameState != (int)GAMESTATE.PAUSED)
 	{
 		if(!musicEnabled)
 		{
@@ -106,7 +107,7 @@ public class MainParentScript : BaseObjectScript
       soundEnabled = false;
     }
 	// Global vars
-    gameState = 0;
+    gameState = (int)GAMESTATE.MAIN_MENU;
 	musicState = (int)MUSICSTATE.MAIN_MENU;
 	StartCoroutine(InitAudio());
   }
@@ -206,7 +207,7 @@ public class MainParentScript : BaseObjectScript
 		}
 		musicState = (int)MUSICSTATE.MAIN_MENU;
 		currentSource = musicObj_lameTitle.audio;
-		// Until this is set, currentSource is null and GoToState(7) would throw.
+		// Until this is set, currentSource is null and GoToState(RESUME_GAME) would throw.
 		audioLoaded = true;
 	}
 
@@ -227,7 +228,7 @@ public class MainParentScript : BaseObjectScript
   {
 	switch(state)
 	{
-	  case 0:
+	  case (int)GAMESTATE.MAIN_MENU:
 		// Set the game state
 		gameState = state;
 		PauseAllMusic();
@@ -238,14 +239,14 @@ public class MainParentScript : BaseObjectScript
 		currentSource = musicObj_lameTitle.audio;
 	    musicState = (int)MUSICSTATE.MAIN_MENU;
 		break;
-	  case 1:
+	  case (int)GAMESTATE.MAIN_GAME:
 	    gameState = state;
 		Time.timeScale = 1.0f;
 		break;
-	  case 2:
-	    // The new game enters state 7, and case 7 sets timeScale to 0, but the timeScale of 1 set
-	    // after it wins.
-	    gameState = 7;
+	  case (int)GAMESTATE.NEW_GAME:
+	    // The new game enters RESUME_GAME, whose case sets timeScale to 0, but the timeScale of 1
+	    // set after it wins.
+	    gameState = (int)GAMESTATE.RESUME_GAME;
 		PauseAllMusic();
 		musicObj_regular.audio.time = 0;
 		if(musicEnabled)
@@ -257,27 +258,27 @@ public class MainParentScript : BaseObjectScript
 	    StartNewGame();
 		Time.timeScale = 1.0f;
 		break;
-	  case 3:
+	  case (int)GAMESTATE.HELP:
 		gameState = state;
 		break;
-	  case 4:
+	  case (int)GAMESTATE.OPTIONS:
 		gameState = state;
 		break;
-	  case 5:
+	  case (int)GAMESTATE.LEADERBOARDS:
 		gameState = state;
 		break;
-	  case 6:
+	  case (int)GAMESTATE.PAUSED:
 	    gameState = state;
 		PauseAllMusic();
 	    Time.timeScale = 0;
 		break;
-	  case 7:
+	  case (int)GAMESTATE.RESUME_GAME:
 		gameState = state;
 		if(musicEnabled && !currentSource.isPlaying) {currentSource.Play();}
         Time.timeScale = 0;
 		break;
 	  default:
-	    gameState = 0;
+	    gameState = (int)GAMESTATE.MAIN_MENU;
 		break;
 	}
   }
@@ -320,7 +321,7 @@ public class MainParentScript : BaseObjectScript
   {
 	// Uses hysteresis: fast music at 0.75 or more and regular below 0.68, so speeds in between do
 	// not flip the tracks back and forth.
-	if(gameState == 1 && (!thePlayerScript.IsCastleHit()))
+	if(gameState == (int)GAMESTATE.MAIN_GAME && (!thePlayerScript.IsCastleHit()))
 	{
 		if(newSpeed >= (1f - 0.25f) && musicState != (int)MUSICSTATE.LOOP_FAST)
 		{

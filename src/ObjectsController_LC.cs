@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Owns the pooled chests and rollers plus the single attack and heart pickups, and updates them
-/// itself only while gameState is 1.
+/// itself only while gameState is MAIN_GAME.
 /// </summary>
 public class ObjectsController_LC : BaseObjectScript
 {
@@ -132,7 +132,7 @@ public class ObjectsController_LC : BaseObjectScript
     {
         // Objects are driven from here rather than from their own Update, so they freeze in any
         // state other than 1.
-        if (mainScript.gameState == 1)
+        if (mainScript.gameState == (int)GAMESTATE.MAIN_GAME)
         {
             if (chestPickupScripts != null)
             {
