@@ -93,7 +93,7 @@ public class HUDParentScript : BaseObjectScript
 		timeDelta = Mathf.Clamp(timeDelta, 0.0133f, .1f);
 		lastRealTime = Time.realtimeSinceStartup;
 		
-		UpdatefloatingText();
+		UpdateFloatingText();
 		// Counts frames against scaled time; while paused the timer stops and fps is not updated.
 		fpsTimer += Time.deltaTime;
 		fpsCounter++;
@@ -105,10 +105,10 @@ public class HUDParentScript : BaseObjectScript
 		}
 	}
 	
-	private void UpdatefloatingText()
+	private void UpdateFloatingText()
 	{
 		{
-			float lifetimePercent;
+			float textAlpha;
 		  	Color colortemp;
 			Vector3 textPosTemp;
 			for(int x=0; x<maxFloatingTexts; x++)
@@ -125,13 +125,13 @@ public class HUDParentScript : BaseObjectScript
 					{
 						// Alpha is twice the remaining fraction, capped at 0.95, so the text stays
 						// near full until half its life is gone: 0.3 of 1 gives 0.6.
-						lifetimePercent = floatingTextInfos[x].lifetime/floatingTextInfos[x].lifetimeMax * 2;
-						lifetimePercent = Mathf.Clamp(lifetimePercent, 0, .95f);
+						textAlpha = floatingTextInfos[x].lifetime/floatingTextInfos[x].lifetimeMax * 2;
+						textAlpha = Mathf.Clamp(textAlpha, 0, .95f);
 						colortemp = floatingTextInfos[x].textMesh.color;
-						colortemp.a = lifetimePercent;
+						colortemp.a = textAlpha;
 						floatingTextInfos[x].textMesh.color = colortemp;
 						colortemp = floatingTextInfos[x].textMesh.color2;
-						colortemp.a = lifetimePercent;
+						colortemp.a = textAlpha;
 						floatingTextInfos[x].textMesh.color2 = colortemp;
 						floatingTextInfos[x].textMesh.textureGradient = 0;
 						// Texts moved by an iTween tween skip the drift of 1 unit right and 4 up
@@ -158,7 +158,7 @@ public class HUDParentScript : BaseObjectScript
 	/// </summary>
 	public void AddFloatingText(string theText, Vector3 pos, int rot, float scale, bool centerText = false)
 	{
-		int tempFloatingTextPos = lastFloatingTextPos;
+		int prevFloatingTextPos = lastFloatingTextPos;
 		lastFloatingTextPos++;
 		if(lastFloatingTextPos >= maxFloatingTexts) 
 		{ 
@@ -171,12 +171,12 @@ public class HUDParentScript : BaseObjectScript
 		float modY = pos.y;
 		// If the previous text is still alive and within 1.75 units vertically, the new one is
 		// placed 1.75 above it and 0.5 left.
-		if(floatingTextInfos[tempFloatingTextPos].lifetime > 0)
+		if(floatingTextInfos[prevFloatingTextPos].lifetime > 0)
 		{
-			if((Mathf.Abs(floatingTextInfos[tempFloatingTextPos].textMesh.transform.position.y - pos.y)) < 1.75f)
+			if((Mathf.Abs(floatingTextInfos[prevFloatingTextPos].textMesh.transform.position.y - pos.y)) < 1.75f)
 			{
 				modX = -.5f;
-				modY = floatingTextInfos[tempFloatingTextPos].textMesh.transform.position.y + 1.75f;
+				modY = floatingTextInfos[prevFloatingTextPos].textMesh.transform.position.y + 1.75f;
 			}
 		}
 		floatingTextInfos[lastFloatingTextPos].textMesh.transform.position = new Vector3(pos.x + modX, modY, 
@@ -255,15 +255,15 @@ public class HUDParentScript : BaseObjectScript
 		bool success = false;
 		switch(type)
 		{
-		case 1: // player health
+		case (int)HUDTYPE.health: // player health
 			playerHealth = (int)value;
 			success = true;
 			break;
-		case 3: // player score
+		case (int)HUDTYPE.score: // player score
 			playerScore = (int)value;
 			success = true;
 			break;
-		case 4: // number of deaths
+		case (int)HUDTYPE.numDeaths: // number of deaths
 			numDeaths = (int)value;
 			success = true;
 			break;
