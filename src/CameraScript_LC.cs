@@ -124,14 +124,14 @@ public class CameraScript_LC : CameraParentScript
 			
 			// The HUD ortho size goes from 10 down to 5 as pauseFraction goes 0 to 1, zooming the
 			// HUD in; the help menu forces 10 and re-enables the HUD camera.
-			float finalF = 10 - theHudScript.pauseFraction*5;
+			float hudOrthoSize = 10 - theHudScript.pauseFraction*5;
 			if(theHudScript.IsHelpMenuActive() )
 			{
 				SetHudEnabled(true);
-				finalF = 10;
+				hudOrthoSize = 10;
 			}
 			
-			hudCamGameObj.camera.orthographicSize = finalF;
+			hudCamGameObj.camera.orthographicSize = hudOrthoSize;
 		}
 	}
 

@@ -64,8 +64,8 @@ public class CastleScript_LC : BaseObjectScript
 	{
 		if(!isBroken)
 		{
-			// Level 24 gives the player 1.5 times the usual castle-hit time.
-			if(BaseObjectScript.theHudScript.GetCurrentLevelNum() == 24)
+			// The boss level gives the player 1.5 times the usual castle-hit time.
+			if(BaseObjectScript.theHudScript.GetCurrentLevelNum() == (int)LEVELS.BOSS)
 			{
 				thePlayer.BroadcastMessage("OnCastleHit",breakTimeMax*1.5f);
 			}

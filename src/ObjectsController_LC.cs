@@ -131,16 +131,16 @@ public class ObjectsController_LC : BaseObjectScript
     void Update()
     {
         // Objects are driven from here rather than from their own Update, so they freeze in any
-        // state other than 1.
+        // state other than MAIN_GAME.
         if (mainScript.gameState == (int)GAMESTATE.MAIN_GAME)
         {
             if (chestPickupScripts != null)
             {
-                foreach (ChestPickupScript_LC chC in chestPickupScripts)
+                foreach (ChestPickupScript_LC chest in chestPickupScripts)
                 {
-                    if (chC && chC.gameObject.active)
+                    if (chest && chest.gameObject.active)
                     {
-                        chC.ChestUpdate();
+                        chest.ChestUpdate();
                     }
                 }
             }
@@ -196,11 +196,11 @@ public class ObjectsController_LC : BaseObjectScript
     {
         if (rollerScripts != null)
         {
-            foreach (RollerSquibScript s in rollerScripts)
+            foreach (RollerSquibScript roller in rollerScripts)
             {
-                if (s && !s.gameObject.active)
+                if (roller && !roller.gameObject.active)
                 {
-                    s.ActivateRoller(pos);
+                    roller.ActivateRoller(pos);
                     return true;
                 }
             }
@@ -225,8 +225,8 @@ public class ObjectsController_LC : BaseObjectScript
             // Each chest is offset by 2 on x and y from the previous one, so the first lands at
             // (-48, 17) and the third at (-44, 21), keeping them from overlapping.
             pos = new Vector3(pos.x + 2.0f, pos.y + 2.0f, pos.z);
-            GameObject newChestA = theRandomGeneratorScript.SpawnObject(chestPrefab, pos);
-            chestPickupScripts[i] = newChestA.GetComponent<ChestPickupScript_LC>();
+            GameObject newChest = theRandomGeneratorScript.SpawnObject(chestPrefab, pos);
+            chestPickupScripts[i] = newChest.GetComponent<ChestPickupScript_LC>();
             if (!chestPickupScripts[i] || !chestPickupScripts[i].gameObject)
             {
                 Debug.LogError("Chest creation is broke like a joke");
@@ -245,8 +245,8 @@ public class ObjectsController_LC : BaseObjectScript
         for (int i = 0; i < theRandomGeneratorScript.GetNumRollersToSpawn(); i++)
         {
             pos = new Vector3(pos.x + 2.0f, pos.y + 2.0f, pos.z);
-            GameObject newRollerA = theRandomGeneratorScript.SpawnObject(chickenPrefab, pos);
-            rollerScripts[i] = newRollerA.GetComponent<RollerSquibScript>();
+            GameObject newRoller = theRandomGeneratorScript.SpawnObject(chickenPrefab, pos);
+            rollerScripts[i] = newRoller.GetComponent<RollerSquibScript>();
             if (!rollerScripts[i] || !rollerScripts[i].gameObject)
             {
                 Debug.LogError("Coller creation is broke like a joke");
@@ -275,11 +275,11 @@ public class ObjectsController_LC : BaseObjectScript
     {
         if (rollerScripts != null)
         {
-            foreach (RollerSquibScript s in rollerScripts)
+            foreach (RollerSquibScript roller in rollerScripts)
             {
-                if (s)
+                if (roller)
                 {
-                    Destroy(s.gameObject);
+                    Destroy(roller.gameObject);
                 }
             }
         }
