@@ -9,7 +9,7 @@ public class ChestPickupScript_LC : PickupScript_LC
 	/// Counter, not a flag, so overlapping terrain colliders are tracked; OnTriggerExit clamps it
 	/// at 0.
 	/// </summary>
-	int isInTerrain;
+	int terrainOverlapCount;
 	float idealHeightOffset = 4;
 	Animation myAnim;
 
@@ -49,7 +49,7 @@ public class ChestPickupScript_LC : PickupScript_LC
     {
 		base.ResetObject();
 		flyForwardTimer = 0;
-		isInTerrain = 0;
+		terrainOverlapCount = 0;
 		numPlayerTouches = 0;
 		idealHeightOffset = Random.Range(3f, 6f);
 		SetAnimSpeed();
@@ -83,9 +83,9 @@ public class ChestPickupScript_LC : PickupScript_LC
 	void AutoMove()
 	{
 		float heightVel = 0;
-		float newHeight = 0;
+		float heightCorrection = 0;
 
-		if (isInTerrain > 0) //pop up if just entered terrain
+		if (terrainOverlapCount > 0) //pop up if just entered terrain
 		{
 			heightVel = 0.075f;
 		}
@@ -94,11 +94,11 @@ public class ChestPickupScript_LC : PickupScript_LC
 		// after a kick; a resting chest moves only on x and with the terrain pop-up.
 		if (transform.position.y > theObjectsControllerScript.GetSpawnHeight() + idealHeightOffset)
 		{
-			newHeight = -0.025f;
+			heightCorrection = -0.025f;
 		}
 		else
 		{
-			newHeight = 0.025f;
+			heightCorrection = 0.025f;
 		}
 			
 		if (!isPickedUp)
@@ -111,7 +111,7 @@ public class ChestPickupScript_LC : PickupScript_LC
 			// minimum speed of 40 gives 50 units per second.
 			float forwardSpeed = thePlayerScript.GetForwardSpeedMin() * 1.25f;
 			forwardSpeed = Mathf.Clamp(forwardSpeed, 10, 60);
-			transform.position = new Vector3(transform.position.x + (Time.deltaTime * forwardSpeed), transform.position.y + newHeight + heightVel, transform.position.z);
+			transform.position = new Vector3(transform.position.x + (Time.deltaTime * forwardSpeed), transform.position.y + heightCorrection + heightVel, transform.position.z);
 
 			//slowly get back to ground
 			flyForwardTimer -= Time.deltaTime;
@@ -165,7 +165,7 @@ public class ChestPickupScript_LC : PickupScript_LC
 	//called when chest enters terrain
 	protected override void TriggerEnteredTerrain()
 	{
-		isInTerrain++;
+		terrainOverlapCount++;
 	}
 
 	//called when chest exits terrain
@@ -173,10 +173,10 @@ public class ChestPickupScript_LC : PickupScript_LC
 	{
         if (other.tag == "Terrain")
         {
-            isInTerrain--;
-            if (isInTerrain < 0)
+            terrainOverlapCount--;
+            if (terrainOverlapCount < 0)
             {
-                isInTerrain = 0;
+                terrainOverlapCount = 0;
             }
         }
 	}
