@@ -20,16 +20,16 @@ public class LeaderboardClass : BaseObjectScript
 			string leaderboardID = string.Empty;
 			switch(levelNum)
 			{
-			case 26: 
+			case (int)LEVELS.NUGGIE: 
 				leaderboardID = "802096";
 				break;
-			case 27: 
+			case (int)LEVELS.WINGIE_BOSS: 
 				leaderboardID = "803886";
 				break;
-			case 28: 
+			case (int)LEVELS.E3_DEMO: 
 				leaderboardID = "803896";
 				break;
-			case 29: 
+			case (int)LEVELS.E3_DEMO_WIN: 
 				leaderboardID = "803906";
 				break;
 			default: 
