@@ -509,7 +509,8 @@ public class PlayerScript_LC : PlayerParentScript {
 				totalDistanceRun += 1;
 				distanceTracker += 1;
 				
-				// Long-jump and endless chicken, chest and destruction objectives get no distance points.
+				// Long-jump and endless chicken, chest and destruction objectives get no distance
+				// points.
 				if (BaseObjectScript.theHudScript.GetCurrentScoringType()!=(int)objectiveEnum.ENDLESS_CHESTS && 
 					BaseObjectScript.theHudScript.GetCurrentScoringType()!=(int)objectiveEnum.ENDLESS_CHICKENS &&
 					BaseObjectScript.theHudScript.GetCurrentScoringType()!=(int)objectiveEnum.ENDLESS_DESTRUCTION &&

@@ -242,7 +242,7 @@ public class KnightTests
 				c.transform.position = Play.Position + new Vector3(0, 10, 0);
 			Play.Seconds(0.25f);
 		}
-		Assert.True(Play.Get<AchievementClass>("AchievementClass").IsAchievementCompleted(32));
+		Assert.True(Play.Get<AchievementClass>("AchievementClass").IsAchievementCompleted((int)awardEnum.CHESTS_LOOTED_IN_AIR_7));
 	}
 
 	[Fact]

@@ -12,17 +12,17 @@ public class ServicesTests
 		AchievementClass achievements = Play.Get<AchievementClass>("AchievementClass");
 		achievements.FlagAchievementCompleted("ROCKS_SMASHED_30");
 		Assert.True(achievements.IsAchievementCompleted((int)awardEnum.ROCKS_SMASHED_30));
-		Assert.False(achievements.IsAchievementCompleted(0));
-		achievements.AwardAchievement(17);
+		Assert.False(achievements.IsAchievementCompleted((int)awardEnum.ONE));
+		achievements.AwardAchievement((int)awardEnum.CHICKEN_PUNTS_5000);
 		Assert.Contains("1062472", OpenFeint.unlocked);
-		Assert.True(achievements.IsAchievementCompleted(17));
+		Assert.True(achievements.IsAchievementCompleted((int)awardEnum.CHICKEN_PUNTS_5000));
 		Application.platform = RuntimePlatform.WindowsPlayer;
-		achievements.AwardAchievement(22);
+		achievements.AwardAchievement((int)awardEnum.TREASURE_LOOTS_4000);
 		Application.platform = RuntimePlatform.IPhonePlayer;
 		OpenFeint.enabled = false;
-		achievements.AwardAchievement(27);
+		achievements.AwardAchievement((int)awardEnum.ROCKS_SMASHED_3000);
 		Assert.Single(OpenFeint.unlocked);
-		Assert.False(achievements.IsAchievementCompleted(22) || achievements.IsAchievementCompleted(27));
+		Assert.False(achievements.IsAchievementCompleted((int)awardEnum.TREASURE_LOOTS_4000) || achievements.IsAchievementCompleted((int)awardEnum.ROCKS_SMASHED_3000));
 	}
 
 	[Fact]
